@@ -1,0 +1,363 @@
+using System;
+using System.Windows.Forms;
+using System.Data;
+
+namespace DalleRex.CommonData
+{
+	/// <summary>
+	/// A base class that all PrimeCalc DataGrids inherit from.
+	/// This class is used to share functionality and thereby simplify GUI.
+	/// </summary>
+	public class DalleRexDataGrid : System.Windows.Forms.DataGrid
+	{
+		/// <summary> 
+		/// Required designer variable.
+		/// </summary>
+		protected System.Data.DataSet dataSet;
+		/// <summary>
+		/// Hidden text box bound to the table's primary key column; its text always shows the key
+		/// of the current row and is used to find rows by key.
+		/// </summary>
+		protected System.Windows.Forms.TextBox txtPrimaryKey;
+		private System.ComponentModel.Container components = null;
+
+		public DalleRexDataGrid()
+		{
+			// This call is required by the Windows.Forms Designer.
+			InitializeComponent();
+		}
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null) 
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Component Designer generated code
+		/// <summary> 
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.dataSet = new System.Data.DataSet();
+			this.txtPrimaryKey = new System.Windows.Forms.TextBox();
+			((System.ComponentModel.ISupportInitialize)(this.dataSet)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
+			// 
+			// dataSet
+			// 
+			this.dataSet.DataSetName = "NewDataSet";
+			this.dataSet.Locale = new System.Globalization.CultureInfo("en-GB");
+			// 
+			// txtPrimaryKey
+			// 
+			this.txtPrimaryKey.BackColor = System.Drawing.Color.LawnGreen;
+			this.txtPrimaryKey.Location = new System.Drawing.Point(106, 17);
+			this.txtPrimaryKey.Name = "txtPrimaryKey";
+			this.txtPrimaryKey.ReadOnly = true;
+			this.txtPrimaryKey.TabIndex = 0;
+			this.txtPrimaryKey.Text = "";
+			this.txtPrimaryKey.Visible = false;
+			((System.ComponentModel.ISupportInitialize)(this.dataSet)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this)).EndInit();
+
+		}
+		#endregion
+
+		/// <summary>
+		/// Every DataSource set here must be a DataTable; new rows cannot be added through the
+		/// grid.
+		/// </summary>
+		protected override void OnDataSourceChanged(System.EventArgs e)
+		{
+			base.OnDataSourceChanged(e);
+			DataTable table = (DataTable) this.DataSource;
+			table.DefaultView.AllowNew = false;
+			// The key binding must exist before derived classes build their table style.
+			this.InitializePrimaryKey();
+	
+			this.SetTableStyle();
+		}
+
+		public virtual void InitializePrimaryKey()
+		{
+			try
+			{
+				// Uses only the first primary key column, so a table with no key columns makes the
+				// index throw and is skipped.
+				if (((DataTable) this.DataSource).PrimaryKey != null)
+				{
+					PrimaryKey.DataBindings.Clear();
+					string columnName = ((DataTable) this.DataSource).PrimaryKey[0].ColumnName;
+			
+					//Bind the ID field of DataTable.
+					PrimaryKey.DataBindings.Add(new System.Windows.Forms.Binding("Text", (DataTable) this.DataSource, columnName));
+					
+					// The key box is moved onto the parent and placed under the grid, where it
+					// follows the grid's position and visibility.
+					if (txtPrimaryKey.Parent != null)
+					{
+						this.Parent.Controls.Remove(txtPrimaryKey);
+					}
+
+					if (this.Parent != null)
+					{
+						txtPrimaryKey.Visible = false;
+						this.Parent.Controls.Add(txtPrimaryKey);
+						txtPrimaryKey.SendToBack();
+						txtPrimaryKey.Location = this.Location;
+						txtPrimaryKey.Visible = true;
+					}
+
+				}
+			}
+			catch{}
+		}
+
+		public virtual void SetTableStyle()
+		{
+		}
+
+		/// <summary>
+		/// Sizes the grid to the sum of its column widths, adding the row header width only when
+		/// that sum exceeds minWidth; otherwise minWidth is used.
+		/// </summary>
+		public void SetDataGridWidth(DataGridTableStyle tableStyle, int minWidth)
+		{
+			int totalWidth = 0;
+
+			for (int i = 0; i < tableStyle.GridColumnStyles.Count; i++)
+			{
+				totalWidth = totalWidth + tableStyle.GridColumnStyles[i].Width;
+			}
+
+			if (totalWidth > minWidth)
+			{
+				if (tableStyle.RowHeadersVisible)
+				{
+					totalWidth = totalWidth + tableStyle.RowHeaderWidth;
+				}
+				this.Width = totalWidth;
+			}
+			else
+			{
+				this.Width = minWidth; 
+			}	
+		}
+
+		/// <summary>
+		/// Accepts only subclasses of DataTable as source; a plain DataTable does nothing.
+		/// </summary>
+		public void MoveToRow(string primaryKey)
+		{
+			if (this.VisibleRowCount > 0 && this.DataSource != null && this.DataSource.GetType().IsSubclassOf(typeof(DataTable)))
+			{
+				this.MoveToRow(primaryKey, (DataTable) this.DataSource);
+			}
+		}
+
+		public void MoveToRow(int intPrimaryKey)
+		{
+			if (this.VisibleRowCount > 0 && this.DataSource != null)
+			{
+				if (intPrimaryKey >=0)
+				{
+					string primaryKey = intPrimaryKey.ToString();
+					if (this.DataSource.GetType().IsSubclassOf(typeof(DataTable)))
+					{
+						this.MoveToRow(primaryKey, (DataTable) this.DataSource);
+					}
+				}
+			}
+		}
+
+		public void MoveToRow(int intPrimaryKey, DataTable table)
+		{
+			string primaryKey = intPrimaryKey.ToString();
+			this.MoveToRow(primaryKey, table);
+		}
+
+		/// <summary>
+		/// Steps the current row forward until the bound key text matches; with no match it returns
+		/// to the first row. Cost grows with the number of rows.
+		/// </summary>
+		public void MoveToRow(string primaryKey, DataTable table)
+		{
+			try
+			{
+				if (this.VisibleRowCount > 0)
+				{
+					this.CurrentRowIndex = 0;
+					while (this.PrimaryKey.Text != primaryKey && this.CurrentRowIndex < table.DefaultView.Count-1)
+					{
+						this.CurrentRowIndex += 1;
+					}
+					if (this.PrimaryKey.Text != primaryKey)
+					{
+						this.CurrentRowIndex = 0;
+					}
+					this.ScrollToRow(this.CurrentRowIndex);
+				}
+			}
+			catch{}
+		}
+
+		public void ScrollToRow(int row)
+		{
+			// LargeIncrement with the target row as new value makes the grid scroll so that row is
+			// shown.
+			ScrollEventArgs scrollEvent = new ScrollEventArgs(ScrollEventType.LargeIncrement, row);
+			
+			this.GridVScrolled(this, scrollEvent);
+		}
+
+		//If click on boolean field - toggle its value in the DataGrid.
+		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+		{
+			bool runBase = true;
+			try
+			{
+				//Get the row/column offset of the mouse postition and store in a hit test info object. The position	of the hit test object is within the actual DataGrid, it is not relative to the top left of the form - thus preventing you from using the offset of the mouse event args.
+				DataGrid.HitTestInfo hitTestInfo = this.HitTest(e.X, e.Y);
+
+				//Capture the row/column offsets.
+				int row = hitTestInfo.Row;
+				int column = hitTestInfo.Column;
+				
+				// A left click on a boolean cell flips it at once and accepts the change; the base
+				// handler is then skipped so the click does not also begin an edit.
+				if(hitTestInfo.Type == DataGrid.HitTestType.Cell && this[row, column] != null && this[row, column].GetType() == typeof(bool))
+				{
+					if (this.DataSource != null && e.Button == MouseButtons.Left && this.DataSource.GetType().IsSubclassOf(typeof(DataTable)))
+					{
+						if (((bool) this[row, column]) == false)
+						{
+							this[row, column] = true;
+						}
+						else
+						{
+							this[row, column] = false;
+						}
+						DataTable table = (DataTable) this.DataSource;
+						table.AcceptChanges();
+						
+						//Flag that would prevent base type event being called.
+						runBase = false;
+					}
+				}
+			}
+			catch
+			{}
+			
+			if (runBase)
+			{
+				base.OnMouseDown(e);
+			}
+		}
+
+		protected override void OnParentChanged(System.EventArgs e)
+		{
+			base.OnParentChanged(e);
+			if (this.Visible == true)
+			{
+				txtPrimaryKey.Visible = true;
+			}
+			else
+			{
+				txtPrimaryKey.Visible = false;
+			}
+			if (this.Parent != null)
+			{
+				this.Parent.VisibleChanged+=new EventHandler(Parent_VisibleChanged);
+			}
+		}
+
+		protected override void OnLocationChanged(System.EventArgs e)
+		{
+			if (txtPrimaryKey != null)
+			{
+				txtPrimaryKey.Location = this.Location;
+			}
+			base.OnLocationChanged (e);
+		}
+
+		protected override void OnVisibleChanged(System.EventArgs e)
+		{
+			Generic_VisibleChanged();
+			base.OnVisibleChanged (e);
+		}
+
+		private void Parent_VisibleChanged(object sender, EventArgs e)
+		{
+			Generic_VisibleChanged();
+		}
+
+		private void Generic_VisibleChanged()
+		{
+			if (this.Visible == true)
+			{
+				txtPrimaryKey.Visible = true;
+			}
+			else
+			{
+				txtPrimaryKey.Visible = false;
+			}
+		}
+
+		#region Public Members
+
+		// The TextBox will be hidden. It will be used in this and derived
+		// classes to store ID's abd decpendant on relationships.
+		public System.Data.DataSet DataSet
+		{
+			get
+			{
+				return dataSet;
+			}
+			set
+			{
+				dataSet = value;
+			}
+		}
+
+		public System.Windows.Forms.TextBox PrimaryKey
+		{
+			get
+			{
+				return this.txtPrimaryKey;
+			}
+		}
+
+		/// <summary>
+		/// Key of the current row parsed as an integer, or -1 when the key text is empty or not a
+		/// number.
+		/// </summary>
+		public int CurrentDataRowIndex
+		{
+			get
+			{
+				int rowID = -1;
+				
+				try
+				{
+					if (this.PrimaryKey.Text != "")
+					{
+						rowID = int.Parse(this.PrimaryKey.Text);
+					}
+				}
+				catch{}
+
+				return rowID;
+
+			}
+		}
+		#endregion
+	}
+}
