@@ -79,6 +79,11 @@ namespace DalleRex.CommonData
 		{
 			base.OnDataSourceChanged(e);
 			DataTable table = (DataTable) this.DataSource;
+			// Mono's grid also raises this while no table is set yet
+			if (table == null)
+			{
+				return;
+			}
 			table.DefaultView.AllowNew = false;
 			// The key binding must exist before derived classes build their table style.
 			this.InitializePrimaryKey();

@@ -822,6 +822,8 @@ namespace DalleRex.PrimeCalc {
                         }
                         while (objLoggingFunction.GetNextReading(out dblData, out objDateTime, a_objDataEnd));
                     }
+                    // SiteID follows the setup rows, as the HeadLossSiteTable keys do
+                    intCount++;
                 }
 
                 frmHeadLossAnalysisTimeSelection frmHeadLossAnalysisTimeSelection = new frmHeadLossAnalysisTimeSelection(dataSet);

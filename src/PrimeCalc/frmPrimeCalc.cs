@@ -53,6 +53,8 @@ namespace DalleRex.PrimeCalc
 		private System.Windows.Forms.MenuItem menuItemSiteDetails;
 		private System.Windows.Forms.MenuItem menuItemSiteDetailsSetDatabaseSelection;
 		private System.Windows.Forms.MenuItem menuItemDeselectAll;
+		private System.Windows.Forms.MenuItem menuItemOpen;
+		private System.Windows.Forms.MenuItem menuItemSave;
 		private System.Windows.Forms.Button buttonCalculate;
 		private System.Windows.Forms.ContextMenu contextMenuSetupDataGrid;
 		private System.Windows.Forms.MenuItem menuItemReservoirSiteDetails;
@@ -134,6 +136,8 @@ namespace DalleRex.PrimeCalc
 			this.menuItemRemoveUnselected = new System.Windows.Forms.MenuItem();
 			this.menuItemRemoveAll = new System.Windows.Forms.MenuItem();
 			this.menuItemDeselectAll = new System.Windows.Forms.MenuItem();
+			this.menuItemOpen = new System.Windows.Forms.MenuItem();
+			this.menuItemSave = new System.Windows.Forms.MenuItem();
 			this.tabPageSetup = new System.Windows.Forms.TabPage();
 			this.m_objOutputDataGrid = new DalleRex.PrimeCalc.PrimeCalcDataGrid();
 			this.contextMenuOutputDataGrid = new System.Windows.Forms.ContextMenu();
@@ -267,7 +271,9 @@ namespace DalleRex.PrimeCalc
 			this.contextMenuDataSelection.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																									  this.menuItemAddDatabaseSelection,
 																									  this.menuItemRemove,
-																									  this.menuItemDeselectAll});
+																									  this.menuItemDeselectAll,
+																									  this.menuItemOpen,
+																									  this.menuItemSave});
 			this.contextMenuDataSelection.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("contextMenuDataSelection.RightToLeft")));
 			this.contextMenuDataSelection.Popup += new System.EventHandler(this.contextMenuDataSelection_Popup);
 			// 
@@ -333,6 +339,26 @@ namespace DalleRex.PrimeCalc
 			this.menuItemDeselectAll.Text = resources.GetString("menuItemDeselectAll.Text");
 			this.menuItemDeselectAll.Visible = ((bool)(resources.GetObject("menuItemDeselectAll.Visible")));
 			this.menuItemDeselectAll.Click += new System.EventHandler(this.menuItemDeselectAll_Click);
+			// 
+			// menuItemOpen
+			// 
+			this.menuItemOpen.Enabled = ((bool)(resources.GetObject("menuItemOpen.Enabled")));
+			this.menuItemOpen.Index = 3;
+			this.menuItemOpen.Shortcut = ((System.Windows.Forms.Shortcut)(resources.GetObject("menuItemOpen.Shortcut")));
+			this.menuItemOpen.ShowShortcut = ((bool)(resources.GetObject("menuItemOpen.ShowShortcut")));
+			this.menuItemOpen.Text = resources.GetString("menuItemOpen.Text");
+			this.menuItemOpen.Visible = ((bool)(resources.GetObject("menuItemOpen.Visible")));
+			this.menuItemOpen.Click += new System.EventHandler(this.menuItemOpen_Click);
+			// 
+			// menuItemSave
+			// 
+			this.menuItemSave.Enabled = ((bool)(resources.GetObject("menuItemSave.Enabled")));
+			this.menuItemSave.Index = 4;
+			this.menuItemSave.Shortcut = ((System.Windows.Forms.Shortcut)(resources.GetObject("menuItemSave.Shortcut")));
+			this.menuItemSave.ShowShortcut = ((bool)(resources.GetObject("menuItemSave.ShowShortcut")));
+			this.menuItemSave.Text = resources.GetString("menuItemSave.Text");
+			this.menuItemSave.Visible = ((bool)(resources.GetObject("menuItemSave.Visible")));
+			this.menuItemSave.Click += new System.EventHandler(this.menuItemSave_Click);
 			// 
 			// tabPageSetup
 			// 
@@ -971,6 +997,10 @@ namespace DalleRex.PrimeCalc
 			ResetOutputTableStyles();
 			// Reset the selection grid input is data is removed after calc has taken place
 			SetDataGridComboBoxes();
+			// Keep the plant details in the file that OpenReservoirData reads
+			string sPlantDir = new DirectoryInfo(PrimeCalcModule.GetDatabaseDirectory()).Parent.FullName + "\\PrimeCalc";
+			Directory.CreateDirectory(sPlantDir);
+			m_objPrimePlantDataSet.Save(sPlantDir + "\\" + "PrimePlant.xml");
 		}
 		/// <summary>
 		/// Event handler for when the selection data grid has a select from data type.
@@ -1829,6 +1859,11 @@ namespace DalleRex.PrimeCalc
 								objLoggingFunction.DataInterval = ts;
 								objLoggingFunction.DataUnits = new DataUnitsType(DataUnitsType.Parse(units));
 								objLoggingFunction.SiteName = siteName;		
+								// Each gathered reading goes into the series at its own time
+								for(int i = 0; i < objValues.Count; i++)
+								{
+									objLoggingFunction.AddLoggedDataBlock((DateTime)objDateTimes[i], new ArrayList(new object[] { objValues[i] }), (DataUnitsEnum)objLoggingFunction.DataUnits);
+								}
 
 								// Need to save it to the database
 								SaveLoggedData(objLoggingFunction);	
@@ -2004,6 +2039,21 @@ namespace DalleRex.PrimeCalc
 			// ResetoutputTables
 			ResetOutputTableStyles();
 			buttonCalculate.Enabled = false;
+		}
+
+		private void menuItemOpen_Click(object sender, System.EventArgs e)
+		{
+			OpenFileDialog dlgOpenFile = new OpenFileDialog();
+			dlgOpenFile.Filter = "PrimeCalc (*.primecalc.xml)|*.primecalc.xml";
+			if(dlgOpenFile.ShowDialog() == DialogResult.OK)
+			{
+				dlgOpenFile_FileOk(dlgOpenFile);
+			}
+		}
+
+		private void menuItemSave_Click(object sender, System.EventArgs e)
+		{
+			PrimeCalcModule.PrimeCalcDataSet.Save();
 		}
 
 		private void menuItemSiteDetailsSetDatabaseSelection_Click(object sender, System.EventArgs e)
