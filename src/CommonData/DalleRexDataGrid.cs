@@ -318,6 +318,26 @@ namespace DalleRex.CommonData
 
 		#region Public Members
 
+		/// <summary>
+		/// Setting a cell first makes its row current, as the Windows grid does; Mono's grid leaves
+		/// the current row where it was.
+		/// </summary>
+		public new object this[int rowIndex, int columnIndex]
+		{
+			get
+			{
+				return base[rowIndex, columnIndex];
+			}
+			set
+			{
+				if (ListManager.Position != rowIndex)
+				{
+					ListManager.Position = rowIndex;
+				}
+				base[rowIndex, columnIndex] = value;
+			}
+		}
+
 		// The TextBox will be hidden. It will be used in this and derived
 		// classes to store ID's abd decpendant on relationships.
 		public System.Data.DataSet DataSet

@@ -9,8 +9,9 @@ namespace DalleRex.CommonData
 	{
 		Unknown,
 		General,
-		Standard,
 		Flow,
+		// The standard function is flow: its inputs combine with a +/- function.
+		Standard = Flow,
 		Depth,
 		Level,
 		Volume,
@@ -59,9 +60,23 @@ namespace DalleRex.CommonData
 			return (LoggingFunctionEnum)Enum.Parse(typeof(LoggingFunctionEnum), a_strText.Replace(' ', '_'));
 		}
 
+		/// <summary>
+		/// Equal to anything with the same text, such as the text a table row holds, so that a
+		/// combo box finds its item for a row's value.
+		/// </summary>
+		public override bool Equals(object a_objOther)
+		{
+			return a_objOther != null && a_objOther.ToString() == ToString();
+		}
+
+		public override int GetHashCode()
+		{
+			return ToString().GetHashCode();
+		}
+
 		public override string ToString()
 		{
-			return m_enType.ToString().Replace('_', ' ');
+			return m_enType == LoggingFunctionEnum.Flow ? "Flow" : m_enType.ToString().Replace('_', ' ');
 		}
 	}
 }

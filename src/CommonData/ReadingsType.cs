@@ -48,6 +48,20 @@ namespace DalleRex.CommonData
 			return (ReadingsTypeEnum)intIndex;
 		}
 
+		/// <summary>
+		/// Equal to anything with the same text, such as the text a table row holds, so that a
+		/// combo box finds its item for a row's value.
+		/// </summary>
+		public override bool Equals(object a_objOther)
+		{
+			return a_objOther != null && a_objOther.ToString() == ToString();
+		}
+
+		public override int GetHashCode()
+		{
+			return ToString().GetHashCode();
+		}
+
 		public override string ToString()
 		{
 			return s_strTexts[(int)m_enType];

@@ -238,6 +238,8 @@ namespace DalleRex.PrimeCalc
 			// The current key is read before the filter is applied, because filtering can move the
 			// current row; MoveToRow then restores the user's position.
 			string strPrimaryKey = txtPrimaryKey.Text;
+			// Mono's grid keeps stale rows when a filter leaves its current row out of range
+			ListManager.Position = 0;
 			PrimeCalcModule.PrimeCalcDataSet.SetRowFilter();
 			MoveToRow(strPrimaryKey,(DataTable)DataSource);
 		}
