@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
+using System.Reflection;
 
 namespace DalleRex.CommonData
 {
@@ -85,10 +86,25 @@ namespace DalleRex.CommonData
 				return;
 			}
 			table.DefaultView.AllowNew = false;
+			table.RowChanged += new DataRowChangeEventHandler(Table_RowChanged);
 			// The key binding must exist before derived classes build their table style.
 			this.InitializePrimaryKey();
 	
 			this.SetTableStyle();
+		}
+
+		/// <summary>
+		/// Mono's grid throws inside its current-cell setter when the first row arrives while it
+		/// edits a check box cell, and from then on ignores every move of the current cell; this
+		/// clears that state once the row is in.
+		/// </summary>
+		private void Table_RowChanged(object sender, DataRowChangeEventArgs e)
+		{
+			FieldInfo objSetting = typeof(DataGrid).GetField("setting_current_cell", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (objSetting != null)
+			{
+				objSetting.SetValue(this, false);
+			}
 		}
 
 		public virtual void InitializePrimaryKey()
@@ -320,7 +336,7 @@ namespace DalleRex.CommonData
 
 		/// <summary>
 		/// Setting a cell first makes its row current, as the Windows grid does; Mono's grid leaves
-		/// the current row where it was.
+		/// the current row where it was, and its cell editor would later write back the old value.
 		/// </summary>
 		public new object this[int rowIndex, int columnIndex]
 		{
@@ -335,6 +351,7 @@ namespace DalleRex.CommonData
 					ListManager.Position = rowIndex;
 				}
 				base[rowIndex, columnIndex] = value;
+				EndEdit(TableStyles[((DataTable) this.DataSource).TableName].GridColumnStyles[columnIndex], rowIndex, true);
 			}
 		}
 
