@@ -62,8 +62,9 @@ namespace DalleRex.CommonData
 
 		private void source_CurrentChanged(object sender, System.EventArgs e)
 		{
-			// A null cell leaves the previous selection showing rather than clearing it.
-			if (this.GetColumnValueAtRow(source, source.Position) != null)
+			// A null cell, or a value not in the list, leaves the previous selection showing rather
+			// than clearing it, as the Windows combo box does; Mono's would clear it.
+			if (comboBox.Items.Contains(this.GetColumnValueAtRow(source, source.Position)))
 			{
 				comboBox.SelectedItem = this.GetColumnValueAtRow(source, source.Position);
 			}

@@ -86,6 +86,7 @@ namespace DalleRex.CommonData
 				return;
 			}
 			table.DefaultView.AllowNew = false;
+			table.RowChanging += new DataRowChangeEventHandler(Table_RowChanged);
 			table.RowChanged += new DataRowChangeEventHandler(Table_RowChanged);
 			// The key binding must exist before derived classes build their table style.
 			this.InitializePrimaryKey();
@@ -94,16 +95,40 @@ namespace DalleRex.CommonData
 		}
 
 		/// <summary>
-		/// Mono's grid throws inside its current-cell setter when the first row arrives while it
-		/// edits a check box cell, and from then on ignores every move of the current cell; this
-		/// clears that state once the row is in.
+		/// Mono's grid has its check box editor write the value it started with back into a row,
+		/// even one that has since changed; and when a first row arrives it throws inside its
+		/// current-cell setter, keeps no rows and from then on ignores every move of the current
+		/// cell, while its key box misses the row. So around every row change the check box edits
+		/// are dropped, and after an added row the grid's rows are made again, the grid set going
+		/// and the key read.
 		/// </summary>
 		private void Table_RowChanged(object sender, DataRowChangeEventArgs e)
 		{
-			FieldInfo objSetting = typeof(DataGrid).GetField("setting_current_cell", BindingFlags.NonPublic | BindingFlags.Instance);
-			if (objSetting != null)
+			BindingFlags enFlags = BindingFlags.NonPublic | BindingFlags.Instance;
+			FieldInfo objSetting = typeof(DataGrid).GetField("setting_current_cell", enFlags);
+			FieldInfo objEditingRow = typeof(DataGridBoolColumn).GetField("editing_row", enFlags);
+			if (objSetting == null || objEditingRow == null)
 			{
+				return;
+			}
+			foreach (DataGridTableStyle objStyle in TableStyles)
+			{
+				foreach (DataGridColumnStyle objColumn in objStyle.GridColumnStyles)
+				{
+					if (objColumn is DataGridBoolColumn)
+					{
+						objEditingRow.SetValue(objColumn, -1);
+					}
+				}
+			}
+			if (e.Action == DataRowAction.Add && e.Row.RowState != DataRowState.Detached)
+			{
+				typeof(DataGrid).GetMethod("RecreateDataGridRows", enFlags).Invoke(this, new object[] { true });
 				objSetting.SetValue(this, false);
+				foreach (Binding objBinding in txtPrimaryKey.DataBindings)
+				{
+					objBinding.ReadValue();
+				}
 			}
 		}
 
@@ -336,7 +361,7 @@ namespace DalleRex.CommonData
 
 		/// <summary>
 		/// Setting a cell first makes its row current, as the Windows grid does; Mono's grid leaves
-		/// the current row where it was, and its cell editor would later write back the old value.
+		/// the current row where it was.
 		/// </summary>
 		public new object this[int rowIndex, int columnIndex]
 		{
@@ -351,7 +376,6 @@ namespace DalleRex.CommonData
 					ListManager.Position = rowIndex;
 				}
 				base[rowIndex, columnIndex] = value;
-				EndEdit(TableStyles[((DataTable) this.DataSource).TableName].GridColumnStyles[columnIndex], rowIndex, true);
 			}
 		}
 

@@ -238,8 +238,10 @@ namespace DalleRex.PrimeCalc
 			// The current key is read before the filter is applied, because filtering can move the
 			// current row; MoveToRow then restores the user's position.
 			string strPrimaryKey = txtPrimaryKey.Text;
-			// Mono's grid keeps stale rows when a filter leaves its current row out of range
+			// Mono's grid keeps stale rows when a filter leaves its current row out of range, and its
+			// cell editor would write the old row's value into the row that takes its place
 			ListManager.Position = 0;
+			EndEdit(TableStyles[((DataTable)DataSource).TableName].GridColumnStyles[CurrentCell.ColumnNumber], 0, true);
 			PrimeCalcModule.PrimeCalcDataSet.SetRowFilter();
 			MoveToRow(strPrimaryKey,(DataTable)DataSource);
 		}
