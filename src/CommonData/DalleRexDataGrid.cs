@@ -86,7 +86,9 @@ namespace DalleRex.CommonData
 				return;
 			}
 			table.DefaultView.AllowNew = false;
+			table.RowChanging -= new DataRowChangeEventHandler(Table_RowChanged);
 			table.RowChanging += new DataRowChangeEventHandler(Table_RowChanged);
+			table.RowChanged -= new DataRowChangeEventHandler(Table_RowChanged);
 			table.RowChanged += new DataRowChangeEventHandler(Table_RowChanged);
 			// The key binding must exist before derived classes build their table style.
 			this.InitializePrimaryKey();
