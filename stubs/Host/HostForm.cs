@@ -24,6 +24,8 @@ namespace DalleRex.Host
 		[STAThread]
 		public static void Main(string[] args)
 		{
+			// As the Windows default does, an error in an event handler is shown and the host goes on
+			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { MessageBox.Show(e.Exception.Message, "Error"); };
 			Application.Run(new HostForm(args[0]));
 		}
 
@@ -43,7 +45,7 @@ namespace DalleRex.Host
 			m_tvwBrowse.HideSelection = false;
 			m_tvwBrowse.ContextMenu = new ContextMenu();
 			m_tvwBrowse.ContextMenu.Popup += new EventHandler(BrowseContextMenu_Popup);
-			m_tvwBrowse.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { m_tvwBrowse.SelectedNode = e.Node; };
+			m_tvwBrowse.MouseDown += delegate(object sender, MouseEventArgs e) { m_tvwBrowse.SelectedNode = m_tvwBrowse.GetNodeAt(e.X, e.Y) ?? m_tvwBrowse.SelectedNode; };
 			m_tvwBrowse.ItemDrag += delegate(object sender, ItemDragEventArgs e) { DoDragDrop(((TreeNode)e.Item).Tag, DragDropEffects.Copy); };
 			Controls.Add(m_tvwBrowse);
 			FillBrowseTree();
