@@ -21,6 +21,7 @@ namespace DalleRex.CommonData
 		/// </summary>
 		protected System.Windows.Forms.TextBox txtPrimaryKey;
 		private System.ComponentModel.Container components = null;
+		private DataTable boundTable;
 
 		public DalleRexDataGrid()
 		{
@@ -86,14 +87,21 @@ namespace DalleRex.CommonData
 				return;
 			}
 			table.DefaultView.AllowNew = false;
-			table.RowChanging -= new DataRowChangeEventHandler(Table_RowChanged);
-			table.RowChanging += new DataRowChangeEventHandler(Table_RowChanged);
-			table.RowChanged -= new DataRowChangeEventHandler(Table_RowChanged);
-			table.RowChanged += new DataRowChangeEventHandler(Table_RowChanged);
+			if (table != boundTable)
+			{
+				table.RowChanging += new DataRowChangeEventHandler(Table_RowChanged);
+				table.RowChanged += new DataRowChangeEventHandler(Table_RowChanged);
+			}
 			// The key binding must exist before derived classes build their table style.
 			this.InitializePrimaryKey();
 	
-			this.SetTableStyle();
+			// Mono's grid raises this again for the same table when its handle is made; the styles
+			// built before stay, with what was put in their combo boxes.
+			if (table != boundTable)
+			{
+				boundTable = table;
+				this.SetTableStyle();
+			}
 		}
 
 		/// <summary>
