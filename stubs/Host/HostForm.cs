@@ -46,7 +46,9 @@ namespace DalleRex.Host
 			m_tvwBrowse.ContextMenu = new ContextMenu();
 			m_tvwBrowse.ContextMenu.Popup += new EventHandler(BrowseContextMenu_Popup);
 			m_tvwBrowse.MouseDown += delegate(object sender, MouseEventArgs e) { m_tvwBrowse.SelectedNode = m_tvwBrowse.GetNodeAt(e.X, e.Y) ?? m_tvwBrowse.SelectedNode; };
-			m_tvwBrowse.ItemDrag += delegate(object sender, ItemDragEventArgs e) { DoDragDrop(((TreeNode)e.Item).Tag, DragDropEffects.Copy); };
+			// The node dragged is the one pressed, as the Windows tree names it; Mono's tree names the
+			// node under the pointer once it has moved far enough, which may be the next one
+			m_tvwBrowse.ItemDrag += delegate { DoDragDrop(SelectedNode, DragDropEffects.Copy); };
 			Controls.Add(m_tvwBrowse);
 			FillBrowseTree();
 

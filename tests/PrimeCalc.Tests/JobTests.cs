@@ -116,6 +116,24 @@ namespace DalleRex.PrimeCalc.Tests
 			Raise(grid, "OnMouseUp", e);
 		}
 
+		/// <summary>
+		/// A real drag with the X pointer, as the user makes it: pressed on the node, past the drag
+		/// threshold already over the next node, released over the target.
+		/// </summary>
+		public void Drag(TreeNode node, Control target)
+		{
+			System.Drawing.Point from = Tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 5, node.Bounds.Y + node.Bounds.Height / 2));
+			System.Drawing.Point next = Tree.PointToScreen(new System.Drawing.Point(node.NextVisibleNode.Bounds.X + 5, node.NextVisibleNode.Bounds.Y + node.Bounds.Height / 2));
+			System.Drawing.Point to = target.PointToScreen(new System.Drawing.Point(target.Width / 2, target.Height / 2));
+			System.Diagnostics.Process xdotool = System.Diagnostics.Process.Start("xdotool", string.Format("mousemove {0} {1} mousedown 1 sleep 0.3 mousemove {2} {3} sleep 0.3 mousemove {4} {5} sleep 0.3 mousemove {6} {7} sleep 0.5 mouseup 1 sleep 0.5", from.X, from.Y, next.X, next.Y, to.X, to.Y, to.X + 5, to.Y + 5));
+			while (!xdotool.HasExited)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			Application.DoEvents();
+		}
+
 		/// <summary>Ticks Select on the selection grid's row of the site's series.</summary>
 		public void Select(string site, string data)
 		{
@@ -211,14 +229,13 @@ namespace DalleRex.PrimeCalc.Tests
 		}
 
 		[Fact]
-		public void DroppedTreeNodeAddsItsSeries()
+		public void DraggedTreeNodeAddsItsSeries()
 		{
 			h.Open();
-			DataObject data = new DataObject(h.Node("South").Tag);
 
-			Hosted.Raise(h.Field<PrimeCalcDataGrid>("m_objSelectionDataGrid"), "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+			h.Drag(h.Node("North"), h.Field<PrimeCalcDataGrid>("m_objSelectionDataGrid"));
 
-			Assert.Equal(2, h.Data.SelectionDataTable.Rows.Cast<DataRow>().Count(r => r["Site"].ToString() == "South"));
+			Assert.Equal(new[] { "North/Head", "North/Inflow" }, h.Data.SelectionDataTable.Rows.Cast<DataRow>().Select(r => r["Site"] + "/" + r["Data"]).OrderBy(s => s));
 		}
 
 		[Fact]
