@@ -140,6 +140,20 @@ namespace DalleRex.CommonData
 					objBinding.ReadValue();
 				}
 			}
+			// Mono's currency manager tells the grid of a changed row only while it has an edit of
+			// its current row open, and the cell editor keeps the text it opened with; as the Windows
+			// grid does, the change shows at once, in the editor too unless the user has typed in it.
+			DataGridTableStyle objTableStyle = TableStyles[((DataTable)sender).TableName];
+			if (e.Action == DataRowAction.Change && objTableStyle != null && CurrentCell.ColumnNumber < objTableStyle.GridColumnStyles.Count && CurrentCell.RowNumber < ListManager.Count && ((DataRowView)ListManager.List[CurrentCell.RowNumber]).Row == e.Row)
+			{
+				DataGridTextBoxColumn objColumn = objTableStyle.GridColumnStyles[CurrentCell.ColumnNumber] as DataGridTextBoxColumn;
+				if (objColumn != null && ((DataGridTextBox)objColumn.TextBox).IsInEditOrNavigateMode)
+				{
+					objColumn.TextBox.Text = (string)typeof(DataGridTextBoxColumn).GetMethod("GetFormattedValue", enFlags, null, new Type[] { typeof(CurrencyManager), typeof(int) }, null).Invoke(objColumn, new object[] { ListManager, CurrentCell.RowNumber });
+					((DataGridTextBox)objColumn.TextBox).IsInEditOrNavigateMode = true;
+				}
+			}
+			Invalidate();
 		}
 
 		public virtual void InitializePrimaryKey()
@@ -272,6 +286,17 @@ namespace DalleRex.CommonData
 			ScrollEventArgs scrollEvent = new ScrollEventArgs(ScrollEventType.LargeIncrement, row);
 			
 			this.GridVScrolled(this, scrollEvent);
+		}
+
+		/// <summary>
+		/// As the Windows grid does, a scroll goes no further than the row that shows the last page
+		/// in full; Mono's grid would put any row at the top, even when every row fits and no scroll
+		/// bar is shown to bring the rows above it back.
+		/// </summary>
+		protected override void GridVScrolled(object sender, ScrollEventArgs se)
+		{
+			se.NewValue = Controls.Contains(VertScrollBar) ? Math.Min(se.NewValue, VertScrollBar.Maximum - VertScrollBar.LargeChange + 1) : 0;
+			base.GridVScrolled(sender, se);
 		}
 
 		//If click on boolean field - toggle its value in the DataGrid.

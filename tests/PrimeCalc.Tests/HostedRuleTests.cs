@@ -10,8 +10,8 @@ using Xunit;
 namespace DalleRex.PrimeCalc.Tests
 {
 	/// <summary>
-	/// The selection checks and the calculation's interval change and depth conversion, in the
-	/// hosted window.
+	/// The selection checks, what the grids show, and the calculation's interval change and depth
+	/// conversion, in the hosted window.
 	/// </summary>
 	public class HostedRuleTests : IDisposable
 	{
@@ -63,6 +63,46 @@ namespace DalleRex.PrimeCalc.Tests
 			h.Select("North", "Inflow");
 			h.Select("South", "Inflow");
 			Assert.Equal(new[] { "North", "South" }, h.Data.SetupDataTable.Rows.Cast<DataRow>().Select(r => r["Site"]).OrderBy(s => s));
+		}
+
+		/// <summary>The grid draws every row of its table's view, from the first.</summary>
+		static void ShowsTheView(DataGrid grid, DataTable table)
+		{
+			System.Drawing.Rectangle first = grid.GetCellBounds(0, 1);
+			Assert.Equal(0, grid.HitTest(first.X + 1, first.Y + 1).Row);
+			Assert.Equal(table.DefaultView.Count, grid.VisibleRowCount);
+		}
+
+		[Fact]
+		public void SelectionGridShowsItsWholeViewAfterTicksAndDeselectAll()
+		{
+			h.Send(h.Node("North"));
+			h.Send(h.Node("South"));
+			PrimeCalcDataGrid grid = h.Field<PrimeCalcDataGrid>("m_objSelectionDataGrid");
+			h.Select("North", "Inflow");
+			h.Select("South", "Inflow");
+			ShowsTheView(grid, h.Data.SelectionDataTable);
+
+			h.Menu("menuItemDeselectAll");
+			Assert.Equal(4, h.Data.SelectionDataTable.DefaultView.Count);
+			ShowsTheView(grid, h.Data.SelectionDataTable);
+		}
+
+		[Fact]
+		public void OutputSiteCellShowsTheSiteJustSet()
+		{
+			h.Send(h.Node("North", "Inflow"));
+			h.Select("North", "Inflow");
+			h.Field<TabControl>("tabPrimeCalc").SelectedIndex = 1;
+			PrimeCalcDataGrid grid = h.Field<PrimeCalcDataGrid>("m_objOutputDataGrid");
+			// The user right-clicks the Site cell for its context menu
+			System.Drawing.Rectangle cell = grid.GetCellBounds(0, 0);
+			Hosted.Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0));
+			h.Tree.SelectedNode = h.Node("South");
+
+			h.Menu("menuItemSiteDetailsSetDatabaseSelection");
+
+			Assert.Equal("South", ((DataGridTextBoxColumn)grid.TableStyles[0].GridColumnStyles["Site"]).TextBox.Text);
 		}
 
 		[Fact]
