@@ -122,6 +122,10 @@ namespace DalleRex.PrimeCalc.Tests
 		/// </summary>
 		public void Drag(TreeNode node, Control target)
 		{
+			// The windows side by side, so that neither covers the other's part of the drag
+			Host.Location = System.Drawing.Point.Empty;
+			target.FindForm().Location = new System.Drawing.Point(Host.Width, 0);
+			Application.DoEvents();
 			System.Drawing.Point from = Tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 5, node.Bounds.Y + node.Bounds.Height / 2));
 			System.Drawing.Point next = Tree.PointToScreen(new System.Drawing.Point(node.NextVisibleNode.Bounds.X + 5, node.NextVisibleNode.Bounds.Y + node.Bounds.Height / 2));
 			System.Drawing.Point to = target.PointToScreen(new System.Drawing.Point(target.Width / 2, target.Height / 2));
