@@ -1964,7 +1964,8 @@ namespace DalleRex.PrimeCalc
 		{	
 			if(PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Count > 0)
 			{
-				DataRow selectionRow = PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find( m_objSelectionDataGrid.CurrentDataRowIndex );
+				int selectionID = m_objSelectionDataGrid.CurrentDataRowIndex;
+				DataRow selectionRow = PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find( selectionID );
 				if(selectionRow != null)
 				{
 					// If the removed selection is the one the output was taken from, the output
@@ -1979,9 +1980,8 @@ namespace DalleRex.PrimeCalc
 					// Remove row in the data selection table
 					PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.RemoveRow( selectionRow ); 
 					
-					// The setup row is found from the setup grid's own current index, separately
-					// from the selection row removed above.
-					selectionRow = PrimeCalcModule.PrimeCalcDataSet.SetupDataTable.Rows.Find( setupDataGrid.CurrentDataRowIndex );
+					// The setup row keeps the ID of the selection row removed above; an unticked row has none.
+					selectionRow = PrimeCalcModule.PrimeCalcDataSet.SetupDataTable.Rows.Find( selectionID );
 					// Remove correspinding row in the setup datatable
 					PrimeCalcModule.PrimeCalcDataSet.SetupDataTable.RemoveRow( selectionRow ); 
 					

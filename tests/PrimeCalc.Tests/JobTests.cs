@@ -138,12 +138,12 @@ namespace DalleRex.PrimeCalc.Tests
 			Application.DoEvents();
 		}
 
-		/// <summary>Ticks Select on the selection grid's row of the site's series.</summary>
-		public void Select(string site, string data)
+		/// <summary>Ticks Select on the selection grid's row of the site's series, or clicks another column of it.</summary>
+		public void Select(string site, string data, int column = 0)
 		{
 			DataView view = Data.SelectionDataTable.DefaultView;
 			int row = Enumerable.Range(0, view.Count).Single(i => view[i]["Site"].ToString() == site && view[i]["Data"].ToString() == data);
-			Click(Field<PrimeCalcDataGrid>("m_objSelectionDataGrid"), row, 0);
+			Click(Field<PrimeCalcDataGrid>("m_objSelectionDataGrid"), row, column);
 		}
 
 		public void Calculate()
@@ -261,6 +261,20 @@ namespace DalleRex.PrimeCalc.Tests
 			h.Send(h.Node("North"));
 			h.Send(h.Node("South"));
 			h.Select("North", "Inflow");
+			h.Field<TabControl>("tabPrimeCalc").SelectedIndex = 1;
+			h.Click(h.Field<PrimeCalcDataGrid>("setupDataGrid"), 0, 1);
+			h.Field<TabControl>("tabPrimeCalc").SelectedIndex = 0;
+			// Removing an unticked row leaves the setup's inputs; removing a ticked one takes its own
+			// input out, whichever row the setup grid has current.
+			h.Select("South", "Inflow", 1);
+			h.Menu("menuItemRemoveRow");
+			Assert.Equal(new[] { "North" }, h.Data.SetupDataTable.Rows.Cast<DataRow>().Select(r => r["Site"]));
+			h.Send(h.Node("South"));
+			h.Select("South", "Inflow");
+			h.Select("South", "Inflow", 1);
+			h.Menu("menuItemRemoveRow");
+			Assert.Equal(new[] { "North" }, h.Data.SetupDataTable.Rows.Cast<DataRow>().Select(r => r["Site"]));
+			Assert.Equal(new[] { "North" }, h.Data.SelectionDataTable.DefaultView.Cast<DataRowView>().Select(r => r["Site"]));
 			h.Menu("menuItemRemoveUnselected");
 			Assert.Equal(new[] { "Inflow" }, h.Data.SelectionDataTable.Rows.Cast<DataRow>().Select(r => r["Data"]));
 
