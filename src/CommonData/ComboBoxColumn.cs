@@ -44,9 +44,14 @@ namespace DalleRex.CommonData
 			{
 				DataGrid grid = this.DataGridTableStyle.DataGrid;
 				// Assumes the grid's DataSource is a DataTable; any other source makes this cast
-				// throw.
+				// throw. The hooks made before are released, so each runs once.
+				if (source != null)
+				{
+					source.PositionChanged -= new EventHandler(source_CurrentChanged);
+				}
 				source = (CurrencyManager) grid.BindingContext[(System.Data.DataTable) grid.DataSource];
 				source.PositionChanged += new EventHandler(source_CurrentChanged);
+				this.DataGridTableStyle.DataGrid.BindingContextChanged -= new EventHandler(DataGrid_BindingContextChanged);
 				this.DataGridTableStyle.DataGrid.BindingContextChanged += new EventHandler(DataGrid_BindingContextChanged);
 			}
 		}
@@ -55,7 +60,8 @@ namespace DalleRex.CommonData
 		{
 			DataGrid grid = (DataGrid) sender;
 			// A new binding context means a new CurrencyManager, so the position hook has to be
-			// made again on it.
+			// moved to it.
+			source.PositionChanged -= new EventHandler(source_CurrentChanged);
 			source = (CurrencyManager) grid.BindingContext[(System.Data.DataTable) grid.DataSource];
 			source.PositionChanged += new EventHandler(source_CurrentChanged);
 		}

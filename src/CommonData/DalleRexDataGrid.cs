@@ -22,6 +22,7 @@ namespace DalleRex.CommonData
 		protected System.Windows.Forms.TextBox txtPrimaryKey;
 		private System.ComponentModel.Container components = null;
 		private DataTable boundTable;
+		private Control visibleParent;
 
 		public DalleRexDataGrid()
 		{
@@ -81,7 +82,8 @@ namespace DalleRex.CommonData
 		{
 			base.OnDataSourceChanged(e);
 			DataTable table = (DataTable) this.DataSource;
-			// Mono's grid also raises this while no table is set yet
+			// A cleared data source has no table; Mono's grid also raises this while no table is
+			// set yet
 			if (table == null)
 			{
 				return;
@@ -174,7 +176,7 @@ namespace DalleRex.CommonData
 					// follows the grid's position and visibility.
 					if (txtPrimaryKey.Parent != null)
 					{
-						this.Parent.Controls.Remove(txtPrimaryKey);
+						txtPrimaryKey.Parent.Controls.Remove(txtPrimaryKey);
 					}
 
 					if (this.Parent != null)
@@ -354,6 +356,12 @@ namespace DalleRex.CommonData
 			{
 				txtPrimaryKey.Visible = false;
 			}
+			// The handler follows the grid from the parent it leaves to the one it joins.
+			if (visibleParent != null)
+			{
+				visibleParent.VisibleChanged-=new EventHandler(Parent_VisibleChanged);
+			}
+			visibleParent = this.Parent;
 			if (this.Parent != null)
 			{
 				this.Parent.VisibleChanged+=new EventHandler(Parent_VisibleChanged);

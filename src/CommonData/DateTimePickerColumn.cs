@@ -9,6 +9,7 @@ namespace DalleRex.CommonData
 	public class DateTimePickerColumn : DataGridTextBoxColumn
 	{
 		private DateTimePicker dateTimePicker;
+		private DataGrid grid;
 
 		public DateTimePickerColumn() : base() 
 		{
@@ -37,6 +38,13 @@ namespace DalleRex.CommonData
 		{
 			if (this.DataGridTableStyle != null && this.DataGridTableStyle.DataGrid != null)
 			{
+				// The events of a grid hooked before are released, so each grid is hooked once.
+				if (grid != null)
+				{
+					grid.CurrentCellChanged -= new EventHandler(DataGrid_CurrentCellChanged);
+					grid.Navigate -= new NavigateEventHandler(DataGrid_Navigate);
+				}
+				grid = this.DataGridTableStyle.DataGrid;
 				this.DataGridTableStyle.DataGrid.CurrentCellChanged += new EventHandler(DataGrid_CurrentCellChanged);
 				this.DataGridTableStyle.DataGrid.Navigate += new NavigateEventHandler(DataGrid_Navigate);
 			}

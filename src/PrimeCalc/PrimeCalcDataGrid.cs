@@ -275,7 +275,7 @@ namespace DalleRex.PrimeCalc
 					rowCount=VisibleRowCount;
 
 					gridHeight=gridHeight+(rowCount*19);
-					e.Graphics.DrawLine(new Pen(SystemColors.ControlDark),0,20,0,gridHeight);//Draw Left Grid line
+					e.Graphics.DrawLine(SystemPens.ControlDark,0,20,0,gridHeight);//Draw Left Grid line
 				}
 			}
 			catch(Exception a_exception)
@@ -400,7 +400,7 @@ namespace DalleRex.PrimeCalc
 									
 									if((bool) PrimeCalcModule.PrimeCalcDataSet.OutputRow["Select"] == false)
 									{
-										string text = string.Format("{0} {1} {2}", resourceManager.GetString("srDataStartFinishTimesIncompatible"), thisType, resourceManager.GetString("srMultipleLoggedDataTwo"));
+										string text = string.Format("{0} {1} {2}", resourceManager.GetString("srMultipleLoggedData"), thisType, resourceManager.GetString("srMultipleLoggedDataTwo"));
 										dr = MessageBox.Show(this, text, cmsg, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning); 
 										if(dr == DialogResult.Cancel)
 										{

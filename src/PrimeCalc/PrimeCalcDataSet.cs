@@ -183,9 +183,10 @@ namespace DalleRex.PrimeCalc
       }
 
       // The relation is rebuilt after loading so each manual reading's PlantID points at a setup
-      // row's ID.
+      // row's ID. It holds no constraint, so the setup table can be cleared and rebuilt, here and
+      // in PopulateSetupTable, while readings of its rows are loaded.
       Relations.Clear();
-      Relations.Add(resourceManager.GetString("srManualReadings"), setupDataTable.Columns["ID"], manualReadings.Columns["PlantID"]);
+      Relations.Add(resourceManager.GetString("srManualReadings"), setupDataTable.Columns["ID"], manualReadings.Columns["PlantID"], false);
 
       // Any failure while accepting changes is swallowed, so a partly loaded set can stay in
       // place.

@@ -111,10 +111,13 @@ namespace DalleRex.PrimeCalc {
                     }
                 }
                 
-                // A failed input still lets the calculation run. The series that loaded are
-                // processed and saved without the one that failed.
-                if((m_strType != "")
-                    || (!blnCalculate))
+                // A failed input stops the calculation: nothing is saved without it, and the user
+                // is told.
+                if (!blnCalculate)
+                {
+                    throw new PrimeCalcException("Input Data Error");
+                }
+                if(m_strType != "")
                 {
                     LoggingFunction objLoggingFunction = null;
                     // The m3 type combines all inputs into one summed series. Other types, except
@@ -168,6 +171,7 @@ namespace DalleRex.PrimeCalc {
             }
             catch
             {
+                ModelessMessageBox.Show(resourceManager.GetString("srCalculationFailed"), resourceManager.GetString("srCalculationNotSaved"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 			finally {
 				// The cached window, interval and type are reset even when the run throws, so a
@@ -380,9 +384,17 @@ namespace DalleRex.PrimeCalc {
                                     dblValue = GetTotalVolume(arlDepthList, arlAreaList, dblValue);
                                 }
                             }
-                            // The accumulation also runs when dblValue is NO_VALUE, which adds
-                            // that marker value into the slot total.
-                            arlDepthValues[intTotalCounter] = (double)arlDepthValues[intTotalCounter] + dblValue;
+                            // A slot becomes NO_VALUE as soon as any tank lacks a value there and
+                            // stays NO_VALUE for the remaining tanks.
+                            if (LoggingFunction.IsNoValueReading(dblValue)
+                                || LoggingFunction.IsNoValueReading((double)arlDepthValues[intTotalCounter]))
+                            {
+                                arlDepthValues[intTotalCounter] = LoggingFunction.NO_VALUE;
+                            }
+                            else
+                            {
+                                arlDepthValues[intTotalCounter] = (double)arlDepthValues[intTotalCounter] + dblValue;
+                            }
 
                             intTotalCounter++;
                         }
@@ -496,10 +508,10 @@ namespace DalleRex.PrimeCalc {
                 {
                     dblVolume += ((double)a_arlDepthList[intCounter + 1] - (double)a_arlDepthList[intCounter]) * (double)a_arlAreaList[intCounter];
                 }
-                // The band holding the reading adds the whole reading times that band's area, not
-                // only the part above the band's start. Example: depths {0, 2}, areas {10, 5},
-                // reading 3 gives 2*10 + 3*5 = 35.
-                dblVolume += a_dblDepth * (double)a_arlAreaList[intIndex];
+                // The band holding the reading adds the part of the reading above the band's start
+                // times that band's area. Example: depths {0, 2}, areas {10, 5}, reading 3 gives
+                // 2*10 + 1*5 = 25.
+                dblVolume += (a_dblDepth - (double)a_arlDepthList[intIndex]) * (double)a_arlAreaList[intIndex];
             }
             catch
             {
@@ -519,7 +531,7 @@ namespace DalleRex.PrimeCalc {
                 int intIndex = GetIndexToArrayList(intCount, a_dblDepth, a_arlDepthList);
 
                 // In the lowest or highest band the band's own area scales the depth change.
-                // Between the two, the value from CalculateAreaRatio is used as the multiplier.
+                // Between the two, the area is interpolated between the band's start and end.
                 if ((intIndex == 0)
                     || (intIndex == intCount - 1))
                 {
@@ -527,7 +539,7 @@ namespace DalleRex.PrimeCalc {
                 }
                 else
                 {
-                    dblVolume = a_dblDifference * CalculateAreaRatio(a_dblDepth, Convert.ToDouble(a_arlDepthList[intIndex - 1]), Convert.ToDouble(a_arlDepthList[intIndex]));
+                    dblVolume = a_dblDifference * CalculateAreaRatio(a_dblDepth, Convert.ToDouble(a_arlDepthList[intIndex]), Convert.ToDouble(a_arlDepthList[intIndex + 1]), Convert.ToDouble(a_arlAreaList[intIndex]), Convert.ToDouble(a_arlAreaList[intIndex + 1]));
                 }
             }
             catch
@@ -623,9 +635,13 @@ namespace DalleRex.PrimeCalc {
 
                 bool blnIsConvertableLoggedData = ConvertableUnits(a_objLoggedData);
 
+                DateTime objFirstTime = a_objLoggedData.DataStart;
                 if (a_objLoggedData.GetFirstReading(out dblReading, out objCurrentTime, objStartTime))
                 {
                     bool blnValid = true;
+                    // The new series starts at the first reading taken, which is later than the
+                    // input's start when the output's window starts later.
+                    objFirstTime = objCurrentTime;
                     
                     do
                     {
@@ -636,7 +652,7 @@ namespace DalleRex.PrimeCalc {
                             {
                                 //converts into cubic m's from average flow
                                 if (a_objLoggedData.ReadingsType.ReadingsTypeEnum == ReadingsTypeEnum.Average
-                                    && a_objLoggedData.ReadingsType.ReadingsTypeEnum == ReadingsTypeEnum.Cumulative)
+                                    && PrimeCalcDataSet.OutputRow["ReadingsType"].ToString() == new ReadingsType(ReadingsTypeEnum.Cumulative).ToString())
                                 {
                                     double dblPrevValue = 0;
                                     if (arlNewValues.Count > 0)
@@ -682,7 +698,7 @@ namespace DalleRex.PrimeCalc {
                     }
                     while (a_objLoggedData.GetNextReading(out dblReading, out objCurrentTime, objEndTime, ref blnValid));
                 }
-                objNewLoggingFunction = CreateNewLoggingFunction(a_objLoggedData, arlNewValues);
+                objNewLoggingFunction = CreateNewLoggingFunction(a_objLoggedData, arlNewValues, a_objLoggedData.DataUnits, a_objLoggedData.DataInterval, objFirstTime);
             }
 	    return objNewLoggingFunction;
         }
@@ -809,10 +825,13 @@ namespace DalleRex.PrimeCalc {
                     {
                         do
                         {
-                            // The lookup uses a format string with three y's while the tables were
-                            // named with four. Readings that are not found leave the table null,
-                            // which throws and ends the whole analysis inside the catch.
-                            HeadLossDataTable table = (HeadLossDataTable)dataSet.Tables[objDateTime.ToString("dd/MM/yyy HH:mm:ss")];
+                            // The lookup uses the tables' name format. A reading at a time that
+                            // has no table, off the output's steps, is left out.
+                            HeadLossDataTable table = (HeadLossDataTable)dataSet.Tables[objDateTime.ToString("dd/MM/yyyy HH:mm:ss")];
+                            if (table == null)
+                            {
+                                continue;
+                            }
                             DataRow rowData = table.NewRow();
                             rowData["SiteID"] = intCount;
 
@@ -834,11 +853,9 @@ namespace DalleRex.PrimeCalc {
                 dlgFile.FileName = RemoveFileNameCharacters("HeadLoss_" + PrimeCalcDataSet.OutputRow["Site"].ToString()
                     + "_" + frmHeadLossAnalysisTimeSelection.HeadLossComboDescription + ".csv");
 
-                dlgFile.ShowDialog();
-
-                // Cancelling the dialog leaves the suggested file name in place, so this check
-                // does not detect a cancel.
-                if (dlgFile.FileName != "")
+                // Cancelling the dialog leaves the suggested file name in place, so the answer
+                // itself is checked.
+                if (dlgFile.ShowDialog() == DialogResult.OK && dlgFile.FileName != "")
                 {
                     HeadLossDataTable selectedDataTable = (HeadLossDataTable)dataSet.Tables[frmHeadLossAnalysisTimeSelection.HeadLossComboDescription];
                     if (selectedDataTable != null)
@@ -850,6 +867,7 @@ namespace DalleRex.PrimeCalc {
             }
             catch
             {
+                ModelessMessageBox.Show(resourceManager.GetString("srCalculationFailed"), resourceManager.GetString("srAnalysisCancelled"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -880,7 +898,7 @@ namespace DalleRex.PrimeCalc {
                 a_objStreamWriter.WriteLine("'text','Note:'");
 
                 a_objStreamWriter.WriteLine("'ch',0,'Pressure','" + strOutputUnits + "'");
-                a_objStreamWriter.WriteLine("'time'," + a_strTime + "'");
+                a_objStreamWriter.WriteLine("'time','" + a_strTime + "'");
 
                 a_objStreamWriter.WriteLine("'Site','Distance (" + strDistanceUnits + ")','Ground Level (" + strDistanceUnits + ")','Head (" + strOutputUnits + ")','Total Head (" + strOutputUnits + ")'");
 
@@ -961,7 +979,9 @@ namespace DalleRex.PrimeCalc {
                     objDateTime = objStartDateTime.AddSeconds(intTimeCounter + intSourceIntervalSeconds);
                     dblReading = a_objLoggingFunction.GetReading(ref objDateTime, true);
 
-                    if (LoggingFunction.IsNoValueReading(dblReading))
+                    // A missing next reading marks the bucket only when it falls inside it, not
+                    // when the bucket ends here.
+                    if (LoggingFunction.IsNoValueReading(dblReading) && intTargetIntervalSecondsCount != intTargetIntervalSeconds)
                     {
                         blnNoValue = true;
                     }
@@ -1037,8 +1057,9 @@ namespace DalleRex.PrimeCalc {
 
                 SaveLoggedData(a_objLoggingFunction);
             }
-            catch
+            catch (Exception ex)
             {
+                throw new PrimeCalcException("Save Error", ex);
             }
         }
 
@@ -1126,11 +1147,11 @@ namespace DalleRex.PrimeCalc {
 
         private void AverageFlowToCumulitiveConversion(ref LoggingFunction a_objLoggingFunction, ref double a_dblGain)
         {
-            // This condition can never hold, so the fixed daily gains and the switch to Cumulative
-            // are never applied. Each gain would scale a per-second or per-hour rate to a one-day
-            // total. Example: 1 l/s for 86400 s is 86.4 m3.
+            // Average input for a Cumulative output gets a fixed daily gain and becomes
+            // Cumulative. Each gain scales a per-second or per-hour rate to a one-day total.
+            // Example: 1 l/s for 86400 s is 86.4 m3.
             if (a_objLoggingFunction.ReadingsType.ReadingsTypeEnum == ReadingsTypeEnum.Average
-                && a_objLoggingFunction.ReadingsType.ReadingsTypeEnum == ReadingsTypeEnum.Cumulative)
+                && PrimeCalcDataSet.OutputRow["ReadingsType"].ToString() == new ReadingsType(ReadingsTypeEnum.Cumulative).ToString())
             {
                 if (PrimeCalcDataSet.OutputRow["DataUnits"].ToString() == new DataUnitsType(DataUnitsEnum.m3).ToString())
                 {
@@ -1236,15 +1257,15 @@ namespace DalleRex.PrimeCalc {
             return a_strFileName.Replace("/", "").Replace(" ", "").Replace(":", "");
         }
 
-        private double CalculateAreaRatio(double a_dblDepth, double a_dblDepth1, double a_dblDepth2)
+        private double CalculateAreaRatio(double a_dblDepth, double a_dblDepth1, double a_dblDepth2, double a_dblArea1, double a_dblArea2)
         {
             double dblDiffDepth = a_dblDepth2 - a_dblDepth1;
             double dblTotalDepth1 = (a_dblDepth - a_dblDepth1);
             double dblTotalDepth2 = (a_dblDepth - a_dblDepth2);
-            // Weights the two bracketing depths by how far the reading sits from each one, using
-            // the depths themselves and not the areas. Example: a reading of 3 between 2 and 4
-            // gives (1/2)*2 + (-1/2)*4 = -1.
-            return (dblTotalDepth1 / dblDiffDepth) * a_dblDepth1 + (dblTotalDepth2 / dblDiffDepth) * a_dblDepth2;
+            // Weights the areas at the two bracketing depths by how near the reading sits to each
+            // one. Example: a reading of 3 between 2 (area 20) and 4 (area 40) gives
+            // (1/2)*40 + (1/2)*20 = 30.
+            return (dblTotalDepth1 / dblDiffDepth) * a_dblArea2 - (dblTotalDepth2 / dblDiffDepth) * a_dblArea1;
         }
 
         /// <summary>
@@ -1270,7 +1291,10 @@ namespace DalleRex.PrimeCalc {
 
         public static string GetDatabaseDirectory()
         {
-            return (string)Registry.CurrentUser.OpenSubKey("Software").OpenSubKey("Valmebex").OpenSubKey("DalleRex").OpenSubKey("Database").GetValue("Location");
+            using (RegistryKey objKey = Registry.CurrentUser.OpenSubKey("Software\\Valmebex\\DalleRex\\Database"))
+            {
+                return (string)objKey.GetValue("Location");
+            }
         }
     }
 }

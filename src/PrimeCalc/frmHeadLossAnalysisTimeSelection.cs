@@ -122,9 +122,9 @@ namespace DalleRex.PrimeCalc
 
         private void cmbHeadLossTime_VisibleChanged(object sender, System.EventArgs e)
         {
-            // Runs on hiding as well as showing, so each showing starts on the first time; a
-            // DropDownList otherwise opens with nothing selected.
-            if(cmbHeadLossTime.Items.Count > 0)
+            // Each showing starts on the first time; a DropDownList otherwise opens with nothing
+            // selected. Hiding keeps the time the user chose.
+            if(cmbHeadLossTime.Visible && cmbHeadLossTime.Items.Count > 0)
             {
                 cmbHeadLossTime.SelectedItem = cmbHeadLossTime.Items[0];
             }

@@ -93,7 +93,13 @@ namespace DalleRex.PrimeCalc
 			// Calculate stays disabled until CheckCalculateEnabledStatus finds at least one setup
 			// row.
 			buttonCalculate.Enabled = false;
-			// Assign the drag and drop events for PWObjects to the form and all of its controls.
+			// Assign the drag and drop events for PWObjects to the form and all of its controls;
+			// the designer gave the tab control and the selection grid them already, so those are
+			// taken off first and each control runs them once.
+			this.tabPrimeCalc.DragDrop -= new System.Windows.Forms.DragEventHandler(m_objSelectionDataGrid_DragDrop);
+			this.tabPrimeCalc.DragEnter -= new System.Windows.Forms.DragEventHandler(m_objSelectionDataGrid_DragEnter);
+			this.m_objSelectionDataGrid.DragDrop -= new System.Windows.Forms.DragEventHandler(m_objSelectionDataGrid_DragDrop);
+			this.m_objSelectionDataGrid.DragEnter -= new System.Windows.Forms.DragEventHandler(m_objSelectionDataGrid_DragEnter);
 			FormUtilities.RecursiveEventAssign(this, "DragDrop", new System.Windows.Forms.DragEventHandler(m_objSelectionDataGrid_DragDrop));
 			FormUtilities.RecursiveEventAssign(this, "DragEnter", new System.Windows.Forms.DragEventHandler(m_objSelectionDataGrid_DragEnter));
 			FormUtilities.RecursivePropertyAssign(this, "AllowDrop", true);
@@ -1199,6 +1205,7 @@ namespace DalleRex.PrimeCalc
 						if(cmbDataUnits.Items[ i ].ToString() == PrimeCalcModule.PrimeCalcDataSet.OutputRow["DataUnits"].ToString())
 							cmbDataUnits.SelectedItem = cmbDataUnits.Items[ i ];
 					}
+					cmbDataUnits.SelectedIndexChanged-=new EventHandler(cmbDataUnits_SelectedIndexChanged);
 					cmbDataUnits.SelectedIndexChanged+=new EventHandler(cmbDataUnits_SelectedIndexChanged);
 					
 					// Select the correct readings type
@@ -1207,7 +1214,9 @@ namespace DalleRex.PrimeCalc
 						if(cmbReadingsType.Items[ i ].ToString() == PrimeCalcModule.PrimeCalcDataSet.OutputRow["ReadingsType"].ToString())
 							cmbReadingsType.SelectedItem = cmbReadingsType.Items[ i ];
 					}
+					cmbReadingsType.SelectedIndexChanged-=new EventHandler(cmbReadingsType_SelectedIndexChanged);
 					cmbReadingsType.SelectedIndexChanged+=new EventHandler(cmbReadingsType_SelectedIndexChanged);
+					cmbType.SelectedIndexChanged-=new EventHandler(cmbType_SelectedIndexChanged);
 					cmbType.SelectedIndexChanged+=new EventHandler(cmbType_SelectedIndexChanged);
 					// The type handler is attached just above, so this selection can run
 					// SetAppropriateFlowUnits and replace the units chosen by the loop before it.
@@ -1460,7 +1469,10 @@ namespace DalleRex.PrimeCalc
 					bRet = true;
 				}
 				SetReservoirLevelComboBoxes();
-			}catch{}
+			}catch
+			{
+				ModelessMessageBox.Show(this.Parent, resourceManager.GetString("srPlantFileUnreadable"), resourceManager.GetString("srInvalidFile"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 			// Returns true only when the file existed and loaded without an exception. A missing
 			// file leaves the plant tables empty.
 			return bRet;
@@ -1916,11 +1928,13 @@ namespace DalleRex.PrimeCalc
 			cmb = ((ComboBoxColumn)m_objReservoirLevelDataGrid.TableStyles[m_objPrimePlantDataSet.ReservoirLevel.TableName].GridColumnStyles["Shape"]).ComboBox;
 			
 			// These items are the ReservoirSurfaceArea names, and the shape column stores them as
-			// text.
+			// text. Load and OpenReservoirData both call this, so the list is filled afresh.
+			cmb.Items.Clear();
 			cmb.Items.Add(DalleRex.PrimePlant.ReservoirSurfaceArea.Rectangular.ToString());
 			cmb.Items.Add(DalleRex.PrimePlant.ReservoirSurfaceArea.Circular.ToString());
 
 			cmb.Items.Add( DalleRex.PrimePlant.ReservoirSurfaceArea.User_Defined.ToString() );
+			cmb.SelectedValueChanged-= new EventHandler(ShapeComboBox_SelectedValueChanged);
 			cmb.SelectedValueChanged+= new EventHandler(ShapeComboBox_SelectedValueChanged);
 		}
 

@@ -262,8 +262,8 @@ namespace DalleRex.PrimePlant
 			// most once until that view is emptied again.
 			if (this.primePlantDataSet.ReservoirLevel.DefaultView.Count == 0)
 			{
-				// The current row index is passed where a tank ID is expected. A returned -1 means
-				// no level was added, and then no event is raised.
+				// CurrentDataRowIndex is the current row's key, its TankID. A returned -1 means no
+				// level was added, and then no event is raised.
 				if (this.primePlantDataSet.AddReservoirLevel(
 						this.CurrentDataRowIndex) != -1)
 				{

@@ -547,9 +547,9 @@ namespace DalleRex.PrimePlant
 			
 			try
 			{
-				// This is the net area after the subtract area is taken off. Dimensions are
-				// derived only when it is positive.
-				surfArea = (double)rou["SurfaceArea"] - subArea;
+				// SetArea stores the net area, the subtract area already taken off, so this adds it
+				// back for the shape's whole area. Dimensions are derived only when it is positive.
+				surfArea = (double)rou["SurfaceArea"] + subArea;
 			}
 			catch {}
 			
@@ -574,7 +574,7 @@ namespace DalleRex.PrimePlant
 				{
 					if ((dim1 * dim2) != surfArea)
 					{
-						// A rectangle is turned into a square of equal area. For example, a net
+						// A rectangle is turned into a square of equal area. For example, a whole
 						// area of 49 gives 7 by 7.
 						rou["Dimension1"] = Math.Sqrt(surfArea);
 						rou["Dimension2"] = Math.Sqrt(surfArea);
@@ -584,7 +584,7 @@ namespace DalleRex.PrimePlant
 				{
 					if ((Math.PI * Math.Pow((dim1/2),2)) != surfArea)
 					{
-						// The diameter is worked back from the area. For example, a net area of
+						// The diameter is worked back from the area. For example, a whole area of
 						// 78.54 gives about 10.
 						rou["Dimension1"] = 2 * Math.Sqrt(surfArea / Math.PI);
 						rou["Dimension2"] = DBNull.Value;

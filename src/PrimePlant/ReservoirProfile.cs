@@ -105,6 +105,7 @@ namespace DalleRex.PrimePlant
 				{
 					components.Dispose();
 				}
+				font.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -160,6 +161,8 @@ namespace DalleRex.PrimePlant
 			g.DrawLine(penBlackNormal,manholeX,dipX,manholeX,manHoleBotomY);
 			g.DrawLine(penBlackNormal,manholeX,manHoleBotomY,manholeRight,manHoleBotomY);
 			g.DrawLine(penRed,manholeX,dipX,manholeRight,dipX);
+			penBlackNormal.Dispose();
+			penRed.Dispose();
 		}
 
 		private void DrawSurfaceAreaOutline(Graphics g)
@@ -204,7 +207,7 @@ namespace DalleRex.PrimePlant
 				stringFormat.LineAlignment = StringAlignment.Far;
 				// Far line alignment puts the bottom of the text on the point, so "a" sits just
 				// above the dimension line.
-				g.DrawString("a",font,new SolidBrush(Color.Black),manholeCentreX,manHoleTopY,stringFormat);
+				g.DrawString("a",font,Brushes.Black,manholeCentreX,manHoleTopY,stringFormat);
 			
 				// Draw text for dimension 2b
 				g.DrawLine(penBlackNormal,manholeCentreX+width/4,topManholeY,manholeCentreX+width/4,manHoleBotomY);
@@ -217,7 +220,7 @@ namespace DalleRex.PrimePlant
 				
 				stringFormat.LineAlignment = StringAlignment.Near;
 				stringFormat.Alignment = StringAlignment.Near;
-				g.DrawString("b",font,new SolidBrush(Color.Black),manholeCentreX+width/4,manholeCentreY-height/4,stringFormat);
+				g.DrawString("b",font,Brushes.Black,manholeCentreX+width/4,manholeCentreY-height/4,stringFormat);
 			}
 
 			if(shape == ReservoirSurfaceArea.Circular.ToString() || shape == ReservoirSurfaceArea.Conical.ToString())
@@ -256,8 +259,12 @@ namespace DalleRex.PrimePlant
 
 				// Draw text in centre
                 stringFormat.LineAlignment = StringAlignment.Far;
-				g.DrawString("a",font,new SolidBrush(Color.Black),manholeCentreX,manholeCentreY,stringFormat);
+				g.DrawString("a",font,Brushes.Black,manholeCentreX,manholeCentreY,stringFormat);
 			}
+			penBlackNormal.Dispose();
+			solidBrushLightGray.Dispose();
+			solidBrushTank.Dispose();
+			stringFormat.Dispose();
 		}
 
 		/// <summary>

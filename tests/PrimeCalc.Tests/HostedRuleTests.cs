@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DalleRex.CommonData;
@@ -109,13 +110,14 @@ namespace DalleRex.PrimeCalc.Tests
 		public void FinerInputIsAveragedToTheOutputInterval()
 		{
 			h.Open();
-			Add(Hosted.Series("North", "Fine", LoggingFunctionEnum.Flow, DataUnitsEnum.ls, TimeSpan.FromMinutes(15), 4, 8, 12, 16, 4, 8, 12, 16));
+			Add(Hosted.Series("North", "Fine", LoggingFunctionEnum.Flow, DataUnitsEnum.ls, TimeSpan.FromMinutes(15), 4, 8, 12, 16, 4, LoggingFunction.NO_VALUE, 12, 16));
 			h.Select("North", "Fine");
 			h.Data.OutputRow["DataInterval"] = TimeSpan.FromHours(1);
 
 			h.Calculate();
 
-			// The in-force readings of the hour, 8, 12, 16 and 4 l/s, average 10 l/s = 0.01 m3/s.
+			// The in-force readings of the hour, 8, 12, 16 and 4 l/s, average 10 l/s = 0.01 m3/s;
+			// the missing reading that follows them belongs to the next hour.
 			Assert.Equal(0.01, h.Saved("North", "1 Hour Measured Derived_Flow.log.xml")[Hosted.T0.AddHours(1)], 9);
 		}
 
@@ -130,17 +132,124 @@ namespace DalleRex.PrimeCalc.Tests
 			plant.ReservoirTank.Rows.Find(tankID)["Volume"] = 100.0;
 			plant.ReservoirTank.Rows.Find(tankID)["Depth"] = 2.0;
 			plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID))["Depth"] = 0.0;
-			Add(Hosted.Series("North", "Depth", LoggingFunctionEnum.Depth, DataUnitsEnum.LevelM, TimeSpan.FromHours(1), 2, 3));
+			DataRow upper = plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID));
+			upper["Depth"] = 2.5;
+			upper["SurfaceArea"] = 20.0;
+			int secondTankID = plant.AddReservoirTank(plantID);
+			plant.ReservoirTank.Rows.Find(secondTankID)["Volume"] = 20.0;
+			plant.ReservoirTank.Rows.Find(secondTankID)["Depth"] = 2.0;
+			plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(secondTankID))["Depth"] = 0.0;
+			Add(Hosted.Series("North", "Depth", LoggingFunctionEnum.Depth, DataUnitsEnum.LevelM, TimeSpan.FromHours(1), 2, 3, LoggingFunction.NO_VALUE, 2));
 			h.Select("North", "Depth");
 			h.Data.OutputRow["Type"] = "cmh";
 			h.Data.OutputRow["DataUnits"] = "m3";
 
 			h.Calculate();
 
-			// Depth x area of the band it stands in: 2 m x 50 m2 and 3 m x 50 m2.
+			// Each tank's full bands below the depth, then the depth above its band's start x the
+			// band's area: 2 m x 50 m2 + 2 m x 10 m2, then 2.5 m x 50 m2 + 0.5 m x 20 m2 + 3 m x
+			// 10 m2; a missing depth stays missing.
 			var saved = h.Saved("North", "1 Hour Measured Derived_cmh.log.xml");
-			Assert.Equal(100, saved[Hosted.T0], 9);
-			Assert.Equal(150, saved[Hosted.T0.AddHours(1)], 9);
+			Assert.Equal(120, saved[Hosted.T0], 9);
+			Assert.Equal(165, saved[Hosted.T0.AddHours(1)], 9);
+			Assert.False(saved.ContainsKey(Hosted.T0.AddHours(2)));
+			Assert.Equal(120, saved[Hosted.T0.AddHours(3)], 9);
+		}
+
+		[Fact]
+		public void DepthChangeBecomesFlowThroughTheAreaAtTheDepth()
+		{
+			h.Open();
+			PrimePlantDataSet plant = PrimeCalcModule.PrimePlantDataSet;
+			int plantID = plant.AddPlant(PlantType.ReservoirSite);
+			plant.Plant.Rows.Find(plantID)["Site"] = "North";
+			int tankID = plant.AddReservoirTank(plantID);
+			plant.ReservoirTank.Rows.Find(tankID)["Volume"] = 20.0;
+			plant.ReservoirTank.Rows.Find(tankID)["Depth"] = 2.0;
+			foreach (double depth in new[] { 0.0, 2.0, 4.0 })
+			{
+				DataRow level = plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID));
+				level["Depth"] = depth;
+				level["SurfaceArea"] = depth == 4.0 ? 40.0 : 10.0 + depth * 5;
+			}
+			Add(Hosted.Series("North", "Depth", LoggingFunctionEnum.Depth, DataUnitsEnum.LevelM, TimeSpan.FromHours(1), 3, 3.5));
+			h.Select("North", "Depth");
+			h.Data.OutputRow["Type"] = "m3";
+			h.Data.OutputRow["DataUnits"] = "l/s";
+
+			h.Calculate();
+
+			// At 3 m, halfway between the levels of 20 m2 (2 m) and 40 m2 (4 m), 30 m2: 0.5 m more
+			// in the hour is 15 m3 over 3600 s.
+			Assert.Equal(15 / 3600.0, h.Saved("North", "1 Hour Measured Derived_m3.log.xml")[Hosted.T0.AddHours(1)], 9);
+		}
+
+		[Fact]
+		public void DailyAverageFlowAddsUpToACumulativeVolume()
+		{
+			h.Open();
+			LoggingFunction daily = Hosted.Series("North", "Daily", LoggingFunctionEnum.Flow, DataUnitsEnum.ls, TimeSpan.FromDays(1), 1, 2, 3);
+			daily.ReadingsType = new ReadingsType(ReadingsTypeEnum.Average);
+			Add(daily);
+			h.Select("North", "Daily");
+			h.Data.OutputRow["ReadingsType"] = new ReadingsType(ReadingsTypeEnum.Cumulative).ToString();
+			h.Data.OutputRow["DataUnits"] = "m3";
+
+			h.Calculate();
+
+			// From the first whole day after the start: 2 l/s for a day is 172.8 m3, and 3 l/s more
+			var saved = h.Saved("North", Path.GetFileName(Directory.GetFiles(Path.Combine(h.Root, "Database", "North"), "*Derived_Flow.log.xml").Single()));
+			Assert.Equal(172.8, saved[Hosted.T0.AddDays(1)], 9);
+			Assert.Equal(432, saved[Hosted.T0.AddDays(2)], 9);
+		}
+
+		[Fact]
+		public void CalculationThatCannotSaveOrCalibrateSaysSoAndSavesNothing()
+		{
+			h.Send(h.Node("North", "Inflow"));
+			h.Select("North", "Inflow");
+			string target = Path.Combine(h.Root, "Database", "North", "1 Hour Measured Derived_Flow.log.xml");
+			Directory.CreateDirectory(target);
+
+			h.Calculate();
+			Assert.Single(Application.OpenForms.Cast<Form>(), f => f.Text == "Calculation Not Saved");
+			Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.Text == "Calculation Saved");
+			Directory.Delete(target);
+
+			// A second input that the host's database no longer holds
+			h.Send(h.Node("South", "Inflow"));
+			h.Select("South", "Inflow");
+			h.Data.SetupDataTable.Select("Site = 'South'")[0]["Data"] = "Removed";
+			h.Calculate();
+			Assert.Equal(2, Application.OpenForms.Cast<Form>().Count(f => f.Text == "Calculation Not Saved"));
+			Assert.False(File.Exists(target));
+		}
+
+		[Fact]
+		public void HeadLossReadingsOffTheOutputTimesAreLeftOut()
+		{
+			h.Send(h.Node("North", "Head"));
+			LoggingFunction late = new LoggingFunction { SiteName = "South", Name = "Late Head", Type = new LoggingFunctionType(LoggingFunctionEnum.HeadLoss), DataUnits = new DataUnitsType(DataUnitsEnum.LevelM), DataInterval = TimeSpan.FromHours(1) };
+			late.AddLoggedDataBlock(Hosted.T0.AddMinutes(30), new ArrayList { 30.0, 30.0, 30.0 }, DataUnitsEnum.LevelM);
+			Add(late);
+			h.Select("North", "Head");
+			Hosted.Answer("OK");
+			h.Select("South", "Late Head");
+			foreach (DataRow row in h.Data.SetupDataTable.Rows)
+			{
+				row["Offset"] = 0.0;
+				row["Distance"] = 0.0;
+			}
+			h.SaveInRoot();
+
+			Hosted.Answer("OK", "Save");
+			h.Calculate();
+
+			// The output times start with the later series, at 00:30; North's readings on the hour
+			// fall on none of them.
+			string[] lines = File.ReadAllLines(Directory.GetFiles(h.Root, "HeadLoss_North_*.csv").Single());
+			Assert.Equal("'South',0,0,30,30", lines[6]);
+			Assert.Equal(7, lines.Length);
 		}
 	}
 }

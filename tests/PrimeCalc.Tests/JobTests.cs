@@ -194,6 +194,20 @@ namespace DalleRex.PrimeCalc.Tests
 			}
 		}
 
+		/// <summary>
+		/// Save dialogs open in Root: the current directory, and the folder Mono's dialog last saved
+		/// in, which it remembers from one test to the next.
+		/// </summary>
+		public void SaveInRoot()
+		{
+			Directory.SetCurrentDirectory(Root);
+			Type config = typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig");
+			if (config != null)
+			{
+				config.GetMethod("SetValue", BindingFlags.Public | BindingFlags.Static).Invoke(null, new object[] { "FileDialog", "LastFolder", Root });
+			}
+		}
+
 		/// <summary>The readings of a saved series file of the database, by time.</summary>
 		public Dictionary<DateTime, double> Saved(string site, string file)
 		{
@@ -354,12 +368,30 @@ namespace DalleRex.PrimeCalc.Tests
 				row["Offset"] = row["Site"].ToString() == "North" ? 5.0 : 7.0;
 				row["Distance"] = row["Site"].ToString() == "North" ? 0.0 : 1200.0;
 			}
-			Directory.SetCurrentDirectory(h.Root);
+			h.SaveInRoot();
 
-			Hosted.Answer("OK", "Save");
+			// The user picks the third time, 02:00, and saves the file
+			Timer pick = new Timer { Interval = 100 };
+			pick.Tick += delegate
+			{
+				frmHeadLossAnalysisTimeSelection form = Application.OpenForms.OfType<frmHeadLossAnalysisTimeSelection>().FirstOrDefault(f => f.Visible);
+				if (form != null)
+				{
+					pick.Stop();
+					form.Controls.OfType<ComboBox>().Single().SelectedIndex = 2;
+					form.Controls.OfType<Button>().Single().PerformClick();
+				}
+			};
+			pick.Start();
+			Hosted.Answer("Save");
+			h.Calculate();
+			// and then calculates again, for the first time, and cancels the save
+			Hosted.Answer("OK", "Cancel");
 			h.Calculate();
 
-			string[] lines = File.ReadAllLines(Directory.GetFiles(h.Root, "HeadLoss_North_*.csv").Single());
+			string file = Directory.GetFiles(h.Root, "HeadLoss_North_*.csv").Single();
+			Assert.Equal("HeadLoss_North_01122026020000.csv", Path.GetFileName(file));
+			string[] lines = File.ReadAllLines(file);
 			Assert.Equal("'North',0,5,20,25", lines[6]);
 			Assert.Equal("'South',1200,7,40,47", lines[7]);
 		}
@@ -415,6 +447,8 @@ namespace DalleRex.PrimeCalc.Tests
 		{
 			h.Open();
 			h.Field<TabControl>("tabPrimeCalc").SelectedIndex = 2;
+			DataGridTableStyle levelStyle = h.Field<PrimePlantDataGrid>("m_objReservoirLevelDataGrid").TableStyles[PrimeCalcModule.PrimePlantDataSet.ReservoirLevel.TableName];
+			Assert.Equal(new[] { "Rectangular", "Circular", "User_Defined" }, ((ComboBoxColumn)levelStyle.GridColumnStyles["Shape"]).ComboBox.Items.Cast<string>());
 			h.Menu("menuItemNewReservoirSite");
 			PrimePlantDataSet plant = PrimeCalcModule.PrimePlantDataSet;
 			DataRow tank = plant.ReservoirTank.Rows.Cast<DataRow>().Single();

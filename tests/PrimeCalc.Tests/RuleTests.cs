@@ -290,6 +290,12 @@ namespace DalleRex.PrimeCalc.Tests
 				DataRow[] children = back.SetupDataTable.Rows.Find(1).GetChildRows(relation);
 				Assert.Equal(4.25, Assert.Single(children)["Reading"]);
 				Assert.Equal(At(30), children[0]["DateTime"]);
+
+				// Read again over the loaded readings, and the setup rebuilt by a selection: the
+				// readings stay with their setup row
+				back.Read(file);
+				back.PopulateSetupTable();
+				Assert.Equal(4.25, Assert.Single(back.SetupDataTable.Rows.Find(1).GetChildRows(back.Relations["ManualReadings"]))["Reading"]);
 			}
 			finally
 			{
@@ -380,7 +386,7 @@ namespace DalleRex.PrimeCalc.Tests
 		}
 
 		[Theory]
-		[InlineData(ReservoirSurfaceArea.Rectangular, 52.0, 3.0, 7.0, 7.0)]               // square of the net area
+		[InlineData(ReservoirSurfaceArea.Rectangular, 46.0, 3.0, 7.0, 7.0)]               // square of the net area plus the subtract area
 		[InlineData(ReservoirSurfaceArea.Circular, 78.539816339, 0.0, 10.0, null)]        // diameter
 		[InlineData(ReservoirSurfaceArea.User_Defined, 49.0, 0.0, null, null)]            // none
 		public void SetDimensionsFollowsTheShape(ReservoirSurfaceArea shape, double area, double sub, double? dim1, double? dim2)
@@ -390,6 +396,18 @@ namespace DalleRex.PrimeCalc.Tests
 			ds.SetDimensions((int)row["LevelID"]);
 			Assert.Equal(Rounded(dim1), Rounded(row["Dimension1"]));
 			Assert.Equal(Rounded(dim2), Rounded(row["Dimension2"]));
+		}
+
+		[Fact]
+		public void SetDimensionsKeepsTheDimensionsSetAreaTookTheAreaFrom()
+		{
+			PrimePlantDataSet ds = new PrimePlantDataSet();
+			DataRow row = Level(ds, ReservoirSurfaceArea.Rectangular, null, 10.0, 5.0, 8.0);
+			ds.SetArea((int)row["LevelID"]);
+			Assert.Equal(42.0, row["SurfaceArea"]);
+			ds.SetDimensions((int)row["LevelID"]);
+			Assert.Equal(10.0, row["Dimension1"]);
+			Assert.Equal(5.0, row["Dimension2"]);
 		}
 
 		[Fact]
