@@ -121,24 +121,33 @@ namespace DalleRex.PrimeCalc.Tests
 			Assert.Equal(0.01, h.Saved("North", "1 Hour Measured Derived_Flow.log.xml")[Hosted.T0.AddHours(1)], 9);
 		}
 
+		/// <summary>
+		/// A tank of North's reservoir site (made with the first tank), its levels added as the user
+		/// adds them and set to the depths and surface areas given.
+		/// </summary>
+		static void NorthTank(double[] depths, double[] areas)
+		{
+			PrimePlantDataSet plant = PrimeCalcModule.PrimePlantDataSet;
+			DataRow site = plant.Plant.Rows.Cast<DataRow>().SingleOrDefault();
+			int plantID = site != null ? (int)site["PlantID"] : plant.AddPlant(PlantType.ReservoirSite);
+			plant.Plant.Rows.Find(plantID)["Site"] = "North";
+			int tankID = plant.AddReservoirTank(plantID);
+			plant.ReservoirTank.Rows.Find(tankID)["Volume"] = areas[0];
+			plant.ReservoirTank.Rows.Find(tankID)["Depth"] = 1.0;
+			for (int i = 0; i < depths.Length; i++)
+			{
+				DataRow level = plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID));
+				level["Depth"] = depths[i];
+				level["SurfaceArea"] = areas[i];
+			}
+		}
+
 		[Fact]
 		public void DepthBecomesVolumeFromThePlantLevels()
 		{
 			h.Open();
-			PrimePlantDataSet plant = PrimeCalcModule.PrimePlantDataSet;
-			int plantID = plant.AddPlant(PlantType.ReservoirSite);
-			plant.Plant.Rows.Find(plantID)["Site"] = "North";
-			int tankID = plant.AddReservoirTank(plantID);
-			plant.ReservoirTank.Rows.Find(tankID)["Volume"] = 100.0;
-			plant.ReservoirTank.Rows.Find(tankID)["Depth"] = 2.0;
-			plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID))["Depth"] = 0.0;
-			DataRow upper = plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID));
-			upper["Depth"] = 2.5;
-			upper["SurfaceArea"] = 20.0;
-			int secondTankID = plant.AddReservoirTank(plantID);
-			plant.ReservoirTank.Rows.Find(secondTankID)["Volume"] = 20.0;
-			plant.ReservoirTank.Rows.Find(secondTankID)["Depth"] = 2.0;
-			plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(secondTankID))["Depth"] = 0.0;
+			NorthTank(new[] { 0.0, 2.5 }, new[] { 50.0, 20.0 });
+			NorthTank(new[] { 0.0 }, new[] { 10.0 });
 			Add(Hosted.Series("North", "Depth", LoggingFunctionEnum.Depth, DataUnitsEnum.LevelM, TimeSpan.FromHours(1), 2, 3, LoggingFunction.NO_VALUE, 2));
 			h.Select("North", "Depth");
 			h.Data.OutputRow["Type"] = "cmh";
@@ -160,18 +169,7 @@ namespace DalleRex.PrimeCalc.Tests
 		public void DepthChangeBecomesFlowThroughTheAreaAtTheDepth()
 		{
 			h.Open();
-			PrimePlantDataSet plant = PrimeCalcModule.PrimePlantDataSet;
-			int plantID = plant.AddPlant(PlantType.ReservoirSite);
-			plant.Plant.Rows.Find(plantID)["Site"] = "North";
-			int tankID = plant.AddReservoirTank(plantID);
-			plant.ReservoirTank.Rows.Find(tankID)["Volume"] = 20.0;
-			plant.ReservoirTank.Rows.Find(tankID)["Depth"] = 2.0;
-			foreach (double depth in new[] { 0.0, 2.0, 4.0 })
-			{
-				DataRow level = plant.ReservoirLevel.Rows.Find(plant.AddReservoirLevel(tankID));
-				level["Depth"] = depth;
-				level["SurfaceArea"] = depth == 4.0 ? 40.0 : 10.0 + depth * 5;
-			}
+			NorthTank(new[] { 0.0, 2.0, 4.0 }, new[] { 10.0, 20.0, 40.0 });
 			Add(Hosted.Series("North", "Depth", LoggingFunctionEnum.Depth, DataUnitsEnum.LevelM, TimeSpan.FromHours(1), 3, 3.5));
 			h.Select("North", "Depth");
 			h.Data.OutputRow["Type"] = "m3";
