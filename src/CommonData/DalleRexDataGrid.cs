@@ -448,7 +448,7 @@ namespace DalleRex.CommonData
 		/// Key of the current row parsed as an integer, or -1 when the key text is empty or not a
 		/// number.
 		/// </summary>
-		public int CurrentDataRowIndex
+		public int CurrentDataRowID
 		{
 			get
 			{

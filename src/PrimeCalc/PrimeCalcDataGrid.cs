@@ -347,9 +347,8 @@ namespace DalleRex.PrimeCalc
 					// this logic sees the new checkbox state.
 					if(hti.Type == HitTestType.Cell && this[rowNum, iColumn].GetType() == typeof(bool) && e.Button == MouseButtons.Left && TableStyles[0].GridColumnStyles[iColumn].MappingName == "Select") 
 					{
-						// Rows.Find uses CurrentDataRowIndex as the primary key value, so this
-						// depends on the key matching the current row index.
-						DataRow thisRow = PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find(CurrentDataRowIndex);
+						// CurrentDataRowID is the current row's key, as Rows.Find takes it.
+						DataRow thisRow = PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find(CurrentDataRowID);
 						string thisType = thisRow["Type"].ToString();
 
 						DialogResult dr=DialogResult.OK;
@@ -373,7 +372,7 @@ namespace DalleRex.PrimeCalc
 
 						// Several Standard channels can be combined. For any other type, selecting
 						// a second channel of the same type needs confirmation.
-						if(dr==DialogResult.OK && PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find(CurrentDataRowIndex)["Type"].ToString() != new LoggingFunctionType(LoggingFunctionEnum.Standard).ToString())
+						if(dr==DialogResult.OK && PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find(CurrentDataRowID)["Type"].ToString() != new LoggingFunctionType(LoggingFunctionEnum.Standard).ToString())
 						{
 							//Check the table for logged data of the same function type, and if the number selected is >1 prompt user
 							int iSelectedCount=0;

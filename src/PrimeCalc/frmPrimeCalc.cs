@@ -1497,7 +1497,7 @@ namespace DalleRex.PrimeCalc
 				// No point trying to add a tank until a reservoir has been added
 				if(m_objPrimePlantDataSet.Plant.DefaultView.Count > 0)
 				{
-					int iCurrRow = m_objReservoirSiteDataGrid.CurrentDataRowIndex;
+					int iCurrRow = m_objReservoirSiteDataGrid.CurrentDataRowID;
 					if(iCurrRow >= 0)
 					{
 						// The new tank is keyed to the site key shown in the site grid. Empty key
@@ -1530,7 +1530,7 @@ namespace DalleRex.PrimeCalc
 		}
 
 		/// <summary>
-		/// Returns the new level's row index, or -1 after warning the user.
+		/// Returns the new level's ID, or -1 after warning the user.
 		/// </summary>
 		private int AddReservoirLevel()
 		{
@@ -1571,13 +1571,13 @@ namespace DalleRex.PrimeCalc
 
 		private void reservoirLevelDataGrid_ReservoirLevelChanged()
 		{
-			if(m_objReservoirLevelDataGrid.CurrentDataRowIndex != -1)
+			if(m_objReservoirLevelDataGrid.CurrentDataRowID != -1)
 			{
-				// SetArea receives the grid's current row index as the level key.
-				string sShape = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowIndex)["Shape"].ToString();
+				// SetArea receives the current row's key, its LevelID.
+				string sShape = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowID)["Shape"].ToString();
 				
 				// Set the area
-				m_objPrimePlantDataSet.SetArea(m_objReservoirLevelDataGrid.CurrentDataRowIndex);
+				m_objPrimePlantDataSet.SetArea(m_objReservoirLevelDataGrid.CurrentDataRowID);
 			}
 		}
 
@@ -1652,7 +1652,7 @@ namespace DalleRex.PrimeCalc
 				m_objReservoirTankDataGrid.CaptionText = sReservoirTankCaption + m_objReservoirSiteDataGrid.PlantName;
 
 
-				if(m_objReservoirSiteDataGrid.CurrentDataRowIndex != -1)
+				if(m_objReservoirSiteDataGrid.CurrentDataRowID != -1)
 				{
 					m_objReservoirTankDataGrid.PrimaryKey.DataBindings.Clear();
 					// This sets the current view row to only the ones we want to see
@@ -1712,7 +1712,7 @@ namespace DalleRex.PrimeCalc
 			try
 			{
 			
-				DataRow levelRow = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowIndex);
+				DataRow levelRow = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowID);
 				if(levelRow != null)
 				{
 					// The profile drawing follows the shape of the current level row.
@@ -1725,13 +1725,13 @@ namespace DalleRex.PrimeCalc
 		{
 			try
 			{
-				if(m_objReservoirLevelDataGrid.CurrentDataRowIndex != -1)
+				if(m_objReservoirLevelDataGrid.CurrentDataRowID != -1)
 				{
-					string sShape = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowIndex)["Shape"].ToString();
+					string sShape = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowID)["Shape"].ToString();
 					m_objProfile.Shape = sShape;
 					// Changing the shape updates the profile first and then recomputes the row's
 					// dimensions.
-					m_objPrimePlantDataSet.SetDimensions(m_objReservoirLevelDataGrid.CurrentDataRowIndex);
+					m_objPrimePlantDataSet.SetDimensions(m_objReservoirLevelDataGrid.CurrentDataRowID);
 				}
 			}catch{}
 		}
@@ -1743,10 +1743,10 @@ namespace DalleRex.PrimeCalc
 
 		private void menuItemDeleteReservoirSite_Click(object sender, System.EventArgs e)
 		{
-			if(m_objReservoirSiteDataGrid.CurrentDataRowIndex != -1)
+			if(m_objReservoirSiteDataGrid.CurrentDataRowID != -1)
 			{
 				// Deletes the current site row through the plant table's own RemoveRow.
-				m_objPrimePlantDataSet.Plant.RemoveRow(m_objReservoirSiteDataGrid.CurrentDataRowIndex);
+				m_objPrimePlantDataSet.Plant.RemoveRow(m_objReservoirSiteDataGrid.CurrentDataRowID);
 			}
 		}
 
@@ -1779,9 +1779,8 @@ namespace DalleRex.PrimeCalc
 			string units = "m^3";
 			TimeSpan ts = TimeSpan.FromSeconds( 60 );
 			
-			// Rows.Find takes the grid's current row index as the primary-key value. This lookup,
-			// and the others like it in this form, rely on key values matching row positions.
-			string siteName = PrimeCalcModule.PrimeCalcDataSet.SetupDataTable.Rows.Find(setupDataGrid.CurrentDataRowIndex)["Site"].ToString();
+			// Rows.Find takes the key of the grid's current row, its ID.
+			string siteName = PrimeCalcModule.PrimeCalcDataSet.SetupDataTable.Rows.Find(setupDataGrid.CurrentDataRowID)["Site"].ToString();
 			string valueBeingCalculated = PrimeCalcModule.PrimeCalcDataSet.OutputRow["Type"].ToString();
 			
 
@@ -1812,8 +1811,8 @@ namespace DalleRex.PrimeCalc
 					for(int i = 0; i < xmlNodeListLoggedData.Count; i++)
 					{
 						DataRow NewDataRow = PrimeCalcModule.PrimeCalcDataSet.ManualReading.NewRow();
-						// Each manual reading is tied to the setup grid's current row index.
-						NewDataRow["PlantID"] = setupDataGrid.CurrentDataRowIndex;
+						// Each manual reading is tied to the ID of the setup grid's current row.
+						NewDataRow["PlantID"] = setupDataGrid.CurrentDataRowID;
 						// DTG is parsed with the current culture, matching the DateTime.ToString()
 						// used when it is written below.
 						NewDataRow["DateTime"] = DateTime.Parse( xmlNodeListLoggedData[i].Attributes.GetNamedItem("DTG").Value );
@@ -1978,7 +1977,7 @@ namespace DalleRex.PrimeCalc
 		{	
 			if(PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Count > 0)
 			{
-				int selectionID = m_objSelectionDataGrid.CurrentDataRowIndex;
+				int selectionID = m_objSelectionDataGrid.CurrentDataRowID;
 				DataRow selectionRow = PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows.Find( selectionID );
 				if(selectionRow != null)
 				{
@@ -2099,9 +2098,9 @@ namespace DalleRex.PrimeCalc
 		{
 			// PrimeCalcModule.PrimePlantDataSet is the same instance as m_objPrimePlantDataSet,
 			// assigned in Load.
-			if((m_objReservoirSiteDataGrid.CurrentDataRowIndex >= 0) && (PrimeCalcModule.PrimePlantDataSet.Plant.DefaultView.Count > 0))
+			if((m_objReservoirSiteDataGrid.CurrentDataRowID >= 0) && (PrimeCalcModule.PrimePlantDataSet.Plant.DefaultView.Count > 0))
 			{
-				m_objPrimePlantDataSet.Plant.Rows.Find(m_objReservoirSiteDataGrid.CurrentDataRowIndex)["Site"] = "";
+				m_objPrimePlantDataSet.Plant.Rows.Find(m_objReservoirSiteDataGrid.CurrentDataRowID)["Site"] = "";
 			}
 		}
 
@@ -2109,16 +2108,16 @@ namespace DalleRex.PrimeCalc
 		{
 			try
 			{
-				if((m_objReservoirSiteDataGrid.CurrentDataRowIndex >= 0) && (PrimeCalcModule.PrimePlantDataSet.Plant.DefaultView.Count > 0))
+				if((m_objReservoirSiteDataGrid.CurrentDataRowID >= 0) && (PrimeCalcModule.PrimePlantDataSet.Plant.DefaultView.Count > 0))
 				{
 					PWObject objPWObject = GetSelectedPWObject();
 				
 					if(objPWObject.DataObjectType == ObjectType.DataSourceRoot)
 					{
-						m_objPrimePlantDataSet.Plant.Rows.Find(m_objReservoirSiteDataGrid.CurrentDataRowIndex)["Site"] = objPWObject.Name;
+						m_objPrimePlantDataSet.Plant.Rows.Find(m_objReservoirSiteDataGrid.CurrentDataRowID)["Site"] = objPWObject.Name;
 					}else if(objPWObject.DataObjectType == ObjectType.Site)
 					{
-						m_objPrimePlantDataSet.Plant.Rows.Find(m_objReservoirSiteDataGrid.CurrentDataRowIndex)["Site"] = objPWObject.Parent.Name;
+						m_objPrimePlantDataSet.Plant.Rows.Find(m_objReservoirSiteDataGrid.CurrentDataRowID)["Site"] = objPWObject.Parent.Name;
 					}else
 					{
 						string caption =  resourceManager.GetString("srIncompatibleSelection");
@@ -2143,7 +2142,7 @@ namespace DalleRex.PrimeCalc
 
 		private void menuItemRemoveSelectedLevel_Click(object sender, System.EventArgs e)
 		{
-			int iCurrRow = m_objReservoirLevelDataGrid.CurrentDataRowIndex;
+			int iCurrRow = m_objReservoirLevelDataGrid.CurrentDataRowID;
 			if(iCurrRow != -1)
 			{
 				m_objPrimePlantDataSet.RemoveReservoirLevel(iCurrRow);
@@ -2153,7 +2152,7 @@ namespace DalleRex.PrimeCalc
 
 		private void menuItemRemoveAllLevels_Click(object sender, System.EventArgs e)
 		{
-			int iCurrRow = m_objReservoirTankDataGrid.CurrentDataRowIndex;
+			int iCurrRow = m_objReservoirTankDataGrid.CurrentDataRowID;
 			if(iCurrRow != -1)
 			{
 				m_objPrimePlantDataSet.RemoveAllChildLevels(iCurrRow);
@@ -2162,7 +2161,7 @@ namespace DalleRex.PrimeCalc
 
 		private void menuItemRemoveSelectedTank_Click(object sender, System.EventArgs e)
 		{
-			int iCurrRow = m_objReservoirTankDataGrid.CurrentDataRowIndex;
+			int iCurrRow = m_objReservoirTankDataGrid.CurrentDataRowID;
 			if(iCurrRow != -1)
 			{
 				m_objPrimePlantDataSet.RemoveReservoirTank(iCurrRow);
@@ -2172,7 +2171,7 @@ namespace DalleRex.PrimeCalc
 		private void menuItemRemoveAllTanks_Click(object sender, System.EventArgs e)
 		{
 			// Need to unbind here
-			int iCurrRow = m_objReservoirSiteDataGrid.CurrentDataRowIndex;
+			int iCurrRow = m_objReservoirSiteDataGrid.CurrentDataRowID;
 			// The key box is unbound before the tanks go and is rebound only if tanks remain.
 			m_objReservoirTankDataGrid.PrimaryKey.DataBindings.Clear();
 			

@@ -45,13 +45,14 @@ namespace DalleRex.PrimePlant
 
 				try
 				{
-					// CurrentDataRowIndex indexes the plant default view, so it follows any sort
-					// or filter on that view. With no current row the name stays empty.
-					if (this.CurrentDataRowIndex != -1)
+					// The current row's key is taken as its place in the plant default view, so
+					// it follows any sort or filter on that view. With no current row the name
+					// stays empty.
+					if (this.CurrentDataRowID != -1)
 					{
 						// Any failure here, such as a null data set or a stale index, is swallowed
 						// and the property returns an empty string.
-						name = primePlantDataSet.Plant.DefaultView[this.CurrentDataRowIndex]["Name"].ToString();
+						name = primePlantDataSet.Plant.DefaultView[this.CurrentDataRowID]["Name"].ToString();
 					}
 				}
 				catch{}
@@ -262,10 +263,10 @@ namespace DalleRex.PrimePlant
 			// most once until that view is emptied again.
 			if (this.primePlantDataSet.ReservoirLevel.DefaultView.Count == 0)
 			{
-				// CurrentDataRowIndex is the current row's key, its TankID. A returned -1 means no
+				// CurrentDataRowID is the current row's key, its TankID. A returned -1 means no
 				// level was added, and then no event is raised.
 				if (this.primePlantDataSet.AddReservoirLevel(
-						this.CurrentDataRowIndex) != -1)
+						this.CurrentDataRowID) != -1)
 				{
 					if (this.ReservoirLevelAdded != null)
 					{

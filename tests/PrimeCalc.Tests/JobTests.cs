@@ -408,7 +408,7 @@ namespace DalleRex.PrimeCalc.Tests
 
 			h.Call("setupDataGrid_Navigate", setup, new NavigateEventArgs(true));
 			DataRow reading = h.Data.ManualReading.NewRow();
-			reading["PlantID"] = setup.CurrentDataRowIndex;
+			reading["PlantID"] = setup.CurrentDataRowID;
 			reading["DateTime"] = Hosted.T0.AddMinutes(30).AddSeconds(42);
 			reading["Reading"] = 12.5;
 			h.Data.ManualReading.Rows.Add(reading);
