@@ -44,11 +44,11 @@ namespace DalleRex.CommonData
 			int newRowID = -1;
 
 			//Establish a rowID for the table.
-			foreach(DataRow table in this.Rows)
+			foreach(DataRow row in this.Rows)
 			{
-				if ((int) table[primaryKey] > newRowID)
+				if ((int) row[primaryKey] > newRowID)
 				{
-					newRowID = (int) table[primaryKey];
+					newRowID = (int) row[primaryKey];
 				}
 			}
 

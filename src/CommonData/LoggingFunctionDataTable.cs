@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Collections;
 using System.Windows.Forms;
 using System.Resources;
 using System.Reflection;
@@ -14,7 +13,6 @@ namespace DalleRex.CommonData
 	public class LoggingFunctionDataTable : PWObjectDataTable
 	{
 		private static ResourceManager resourceManager = new ResourceManager("PrimeCalc.Language", Assembly.GetExecutingAssembly());
-		private ArrayList al;
 
 		public LoggingFunctionDataTable() : base()
 		{
@@ -23,10 +21,6 @@ namespace DalleRex.CommonData
 
 		public LoggingFunctionDataTable(string tableName) : base()
 		{
-			this.al = new ArrayList();
-			this.al.Add("a");
-			this.al.Add("b");
-
 			this.TableName = tableName;
 			this.InitialiseColumns();
 		}

@@ -202,32 +202,32 @@ namespace DalleRex.PrimeCalc {
                 }
             }
 
-            DateTime _objDateTime = objDataStart;
-            while (_objDateTime < objDataEnd)
+            DateTime objDateTime = objDataStart;
+            while (objDateTime < objDataEnd)
             {
                 arlValues.Add(0.0);
-                _objDateTime = _objDateTime.AddSeconds(m_tsInterval.TotalSeconds);
+                objDateTime = objDateTime.AddSeconds(m_tsInterval.TotalSeconds);
             }
 
             foreach (LoggingFunction objLog in a_objLoggingFunctionList)
             {
-                _objDateTime = objDataStart;
+                objDateTime = objDataStart;
                 int intTotalCount = 0;
 
-                while (_objDateTime < objDataEnd)
+                while (objDateTime < objDataEnd)
                 {
                     try
                     {
                         // A slot becomes NO_VALUE as soon as any input lacks a reading there and
                         // stays NO_VALUE for the remaining inputs.
-                        if (LoggingFunction.IsNoValueReading(objLog.GetReading(ref _objDateTime))
+                        if (LoggingFunction.IsNoValueReading(objLog.GetReading(ref objDateTime))
                             || LoggingFunction.IsNoValueReading((double)arlValues[intTotalCount]))
                         {
                             arlValues[intTotalCount] = LoggingFunction.NO_VALUE;
                         }
                         else
                         {
-                            arlValues[intTotalCount] = (double)arlValues[intTotalCount] + objLog.GetReading(ref _objDateTime);
+                            arlValues[intTotalCount] = (double)arlValues[intTotalCount] + objLog.GetReading(ref objDateTime);
                         }
                     }
                     catch
@@ -237,7 +237,7 @@ namespace DalleRex.PrimeCalc {
                         arlValues[intTotalCount] = LoggingFunction.NO_VALUE;
                     }
                     
-                    _objDateTime = _objDateTime.AddSeconds(m_tsInterval.TotalSeconds);
+                    objDateTime = objDateTime.AddSeconds(m_tsInterval.TotalSeconds);
                     intTotalCount++;
                 }
             }
@@ -715,7 +715,7 @@ namespace DalleRex.PrimeCalc {
 
             // This runs before the configured Gain is read, so any configured Gain replaces the
             // daily factor it sets.
-            AverageFlowToCumulitiveConversion(ref a_objLoggingFunction, ref dblGain);
+            AverageFlowToCumulativeConversion(ref a_objLoggingFunction, ref dblGain);
 
             try
             {
@@ -750,7 +750,7 @@ namespace DalleRex.PrimeCalc {
             while (objDataStart < objDataEnd)
             {
                 dblValue = a_objLoggingFunction.GetReading(ref objDataStart);
-                arlNewValues.Add(ApplyOutPutGain(dblValue, dblGain));
+                arlNewValues.Add(ApplyOutputGain(dblValue, dblGain));
                 // Steps use the output row's interval, not the cached m_tsInterval. The two hold
                 // the same value during a Calculate run.
                 objDataStart = objDataStart.AddSeconds(((TimeSpan)PrimeCalcDataSet.OutputRow["DataInterval"]).TotalSeconds);
@@ -785,7 +785,7 @@ namespace DalleRex.PrimeCalc {
             while (objCurrentTime < objDataEnd)
             {
                 dblReading = a_objLoggingFunction.GetReading(ref objCurrentTime);
-                arlNewValues.Add(ApplyOutPutOffset(dblReading, dblOffset));
+                arlNewValues.Add(ApplyOutputOffset(dblReading, dblOffset));
                 objCurrentTime = objCurrentTime.AddSeconds(m_tsInterval.TotalSeconds);
             }
             return CreateNewLoggingFunction(a_objLoggingFunction, arlNewValues);
@@ -1145,7 +1145,7 @@ namespace DalleRex.PrimeCalc {
             return objNewLoggingFunction;
         }
 
-        private void AverageFlowToCumulitiveConversion(ref LoggingFunction a_objLoggingFunction, ref double a_dblGain)
+        private void AverageFlowToCumulativeConversion(ref LoggingFunction a_objLoggingFunction, ref double a_dblGain)
         {
             // Average input for a Cumulative output gets a fixed daily gain and becomes
             // Cumulative. Each gain scales a per-second or per-hour rate to a one-day total.
@@ -1187,8 +1187,8 @@ namespace DalleRex.PrimeCalc {
             }
         }
 
-        //Calculates out put gain
-        private double ApplyOutPutGain(double a_dblValue, double a_dblGain)
+        //Calculates the output gain
+        private double ApplyOutputGain(double a_dblValue, double a_dblGain)
         {
             double dblReturnValue = a_dblValue;
             // NO_VALUE markers pass through without being scaled.
@@ -1200,8 +1200,8 @@ namespace DalleRex.PrimeCalc {
             return dblReturnValue;
         }
 
-        //Calculates the out put offset
-        private double ApplyOutPutOffset(double a_dblValue, double a_dblOffset)
+        //Calculates the output offset
+        private double ApplyOutputOffset(double a_dblValue, double a_dblOffset)
         {
             double dblReturnValue = a_dblValue;
             // NO_VALUE markers pass through without being shifted.

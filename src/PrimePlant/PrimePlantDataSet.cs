@@ -113,23 +113,23 @@ namespace DalleRex.PrimePlant
 			{
 				// The data is written through copies with their constraints cleared, so saving
 				// never changes the live tables and the file holds no key constraints.
-				DataSet masterTable = new DataSet();
+				DataSet masterDataSet = new DataSet();
 				
 				DataTable plant = this.plant.Copy();
 				plant.Constraints.Clear();
-				masterTable.Tables.Add(plant);
+				masterDataSet.Tables.Add(plant);
 
 				DataTable reservoirTank = this.reservoirTank.Copy();
 				reservoirTank.Constraints.Clear();
-				masterTable.Tables.Add(reservoirTank);
+				masterDataSet.Tables.Add(reservoirTank);
 
 				DataTable reservoirLevel = this.reservoirLevel.Copy();
 				reservoirLevel.Constraints.Clear();
-				masterTable.Tables.Add(reservoirLevel);
+				masterDataSet.Tables.Add(reservoirLevel);
 
 				// WriteSchema stores column types in the file so that Read can restore them with
 				// ReadSchema. Any failure makes Save return false with no message.
-				masterTable.WriteXml(fileName,XmlWriteMode.WriteSchema);
+				masterDataSet.WriteXml(fileName,XmlWriteMode.WriteSchema);
 
 				return true;
 			}
@@ -241,7 +241,7 @@ namespace DalleRex.PrimePlant
 		public int AddReservoirTank(int plantID)
 		{
 			int tankID = -1;
-			string idStr = "";
+			string name = "";
 
 			try
 			{
@@ -256,10 +256,10 @@ namespace DalleRex.PrimePlant
 					// committed is still found. An unknown plantID throws, the error is shown, and
 					// the tank is added without a name.
 					this.plant.AcceptChanges();
-					idStr = this.plant.Rows.Find(plantID)["Name"].ToString();
-					if (idStr != "")
-						idStr += " ";
-					idStr += "Tank ";
+					name = this.plant.Rows.Find(plantID)["Name"].ToString();
+					if (name != "")
+						name += " ";
+					name += "Tank ";
 					
 					// The number starts at the count of all tanks, across every plant, plus one,
 					// and is checked for uniqueness only within this plant.
@@ -267,14 +267,14 @@ namespace DalleRex.PrimePlant
 					
 					string indexStr = index.ToString();
 					
-					while (TankExists(plantID,idStr + indexStr))
+					while (TankExists(plantID,name + indexStr))
 					{
 						index++;
 						indexStr = index.ToString();
 					}
 
 					//Initialize name
-					newRow["TankName"] = idStr + indexStr;
+					newRow["TankName"] = name + indexStr;
 				}
 				catch (Exception ex)
 				{
@@ -321,13 +321,13 @@ namespace DalleRex.PrimePlant
 				{
 					// No new level is added while any level of this tank still has an empty Depth
 					// or SurfaceArea.
-					foreach (DataRow rou in this.reservoirLevel.Rows)
+					foreach (DataRow row in this.reservoirLevel.Rows)
 					{
-						if (rou["TankID"] != DBNull.Value)
+						if (row["TankID"] != DBNull.Value)
 						{
-							if (((int)(rou)["TankID"]) == tankID)
+							if ((int)row["TankID"] == tankID)
 							{
-								if (rou["Depth"] == DBNull.Value || rou["SurfaceArea"] == DBNull.Value)
+								if (row["Depth"] == DBNull.Value || row["SurfaceArea"] == DBNull.Value)
 									validLevel = false;
 							}
 						}
@@ -451,9 +451,9 @@ namespace DalleRex.PrimePlant
 		public void SetArea(int levelID)
 		{
 			// An unknown levelID gives a null row, and the next line throws.
-			DataRow rou = this.ReservoirLevel.Rows.Find(levelID);
+			DataRow row = this.ReservoirLevel.Rows.Find(levelID);
 			
-			string  shape	= rou["Shape"].ToString();
+			string  shape	= row["Shape"].ToString();
 			double subArea	= 0;
 			double surfArea = 0;
 
@@ -463,13 +463,13 @@ namespace DalleRex.PrimePlant
 			{
 				// Each cast is wrapped because DBNull cannot be cast to double. A failed read
 				// leaves that value at 0.
-				subArea = (double)rou["SubtractArea"];
+				subArea = (double)row["SubtractArea"];
 			}
 			catch {}
 			
 			try
 			{
-				surfArea = (double)rou["SurfaceArea"] - subArea;
+				surfArea = (double)row["SurfaceArea"] - subArea;
 			}
 			catch {}
 			
@@ -478,13 +478,13 @@ namespace DalleRex.PrimePlant
 
 			try
 			{
-				dim1 = (double)rou["Dimension1"];
+				dim1 = (double)row["Dimension1"];
 			}
 			catch {}
 
 			try
 			{
-				dim2 = (double)rou["Dimension2"];
+				dim2 = (double)row["Dimension2"];
 			}
 			catch {}
 
@@ -506,7 +506,7 @@ namespace DalleRex.PrimePlant
 				if (shape == ReservoirSurfaceArea.Circular.ToString() || shape == ReservoirSurfaceArea.Conical.ToString())
 				{
 					// Circular and conical shapes use only a diameter, so Dimension2 is cleared.
-					rou["Dimension2"] = DBNull.Value;
+					row["Dimension2"] = DBNull.Value;
 
 					if ((Math.PI * Math.Pow((dim1/2),2)) != surfArea)
 					{
@@ -519,29 +519,29 @@ namespace DalleRex.PrimePlant
 
 			if (shape == ReservoirSurfaceArea.User_Defined.ToString())
 			{
-				rou["Dimension1"] = DBNull.Value;
-				rou["Dimension2"] = DBNull.Value;
+				row["Dimension1"] = DBNull.Value;
+				row["Dimension2"] = DBNull.Value;
 			}
 
 			// SurfaceArea is written only when a positive area came out. Otherwise the stored
 			// value is left unchanged.
 			if (area > 0)
 			{
-				rou["SurfaceArea"] = area;
+				row["SurfaceArea"] = area;
 			}
 		}
 
 		public void SetDimensions(int levelID)
 		{
-			DataRow rou = this.ReservoirLevel.Rows.Find(levelID);
+			DataRow row = this.ReservoirLevel.Rows.Find(levelID);
 			
-			string  shape	= rou["Shape"].ToString();
+			string  shape	= row["Shape"].ToString();
 			double subArea	= 0;
 			double surfArea = 0;
 						
 			try
 			{
-				subArea = (double)rou["SubtractArea"];
+				subArea = (double)row["SubtractArea"];
 			}
 			catch {}
 			
@@ -549,7 +549,7 @@ namespace DalleRex.PrimePlant
 			{
 				// SetArea stores the net area, the subtract area already taken off, so this adds it
 				// back for the shape's whole area. Dimensions are derived only when it is positive.
-				surfArea = (double)rou["SurfaceArea"] + subArea;
+				surfArea = (double)row["SurfaceArea"] + subArea;
 			}
 			catch {}
 			
@@ -558,13 +558,13 @@ namespace DalleRex.PrimePlant
 
 			try
 			{
-				dim1 = (double)rou["Dimension1"];
+				dim1 = (double)row["Dimension1"];
 			}
 			catch {}
 
 			try
 			{
-				dim2 = (double)rou["Dimension2"];
+				dim2 = (double)row["Dimension2"];
 			}
 			catch {}
 
@@ -576,8 +576,8 @@ namespace DalleRex.PrimePlant
 					{
 						// A rectangle is turned into a square of equal area. For example, a whole
 						// area of 49 gives 7 by 7.
-						rou["Dimension1"] = Math.Sqrt(surfArea);
-						rou["Dimension2"] = Math.Sqrt(surfArea);
+						row["Dimension1"] = Math.Sqrt(surfArea);
+						row["Dimension2"] = Math.Sqrt(surfArea);
 					}
 				}
 				else if (shape == ReservoirSurfaceArea.Circular.ToString() || shape == ReservoirSurfaceArea.Conical.ToString())
@@ -586,14 +586,14 @@ namespace DalleRex.PrimePlant
 					{
 						// The diameter is worked back from the area. For example, a whole area of
 						// 78.54 gives about 10.
-						rou["Dimension1"] = 2 * Math.Sqrt(surfArea / Math.PI);
-						rou["Dimension2"] = DBNull.Value;
+						row["Dimension1"] = 2 * Math.Sqrt(surfArea / Math.PI);
+						row["Dimension2"] = DBNull.Value;
 					}
 				}
 				else
 				{
-					rou["Dimension1"] = DBNull.Value;
-					rou["Dimension2"] = DBNull.Value;
+					row["Dimension1"] = DBNull.Value;
+					row["Dimension2"] = DBNull.Value;
 				}
 			}
 		}
@@ -606,9 +606,9 @@ namespace DalleRex.PrimePlant
 			{
 				// A duplicate name anywhere in the plant table counts as existing. Exceptions are
 				// swallowed and give false.
-				foreach (DataRow rou in this.plant.Rows)
+				foreach (DataRow row in this.plant.Rows)
 				{
-					if (rou["Name"].ToString() == name)
+					if (row["Name"].ToString() == name)
 					{
 						exists = true;
 					}
@@ -625,11 +625,11 @@ namespace DalleRex.PrimePlant
 
 			try
 			{
-				foreach (DataRow rou in this.reservoirTank.Rows)
+				foreach (DataRow row in this.reservoirTank.Rows)
 				{
-					if ((int)rou["PlantID"] == plantID)
+					if ((int)row["PlantID"] == plantID)
 					{
-						if (rou["TankName"].ToString() == tankName)
+						if (row["TankName"].ToString() == tankName)
 						{
 							exists = true;
 						}
@@ -649,13 +649,13 @@ namespace DalleRex.PrimePlant
 
 			try
 			{
-				foreach (DataRow rou in this.reservoirLevel.Rows)
+				foreach (DataRow row in this.reservoirLevel.Rows)
 				{
-					if ((int)rou["TankID"] == tankID)
+					if ((int)row["TankID"] == tankID)
 					{
 						// This reads a "Level" column, which InitialiseColumns in
 						// ReservoirLevelDataTable does not create.
-						if ((double)rou["Level"] == level)
+						if ((double)row["Level"] == level)
 						{
 							exists = true;
 						}
