@@ -74,7 +74,7 @@ namespace DalleRex.CommonData
 		//Add row to data table, where the data row already exists.
 		public void AddRow(PWObject objPW, DataRow dataRow)
 		{
-			this.PopulateDataRow(objPW, (DataRow) dataRow);
+			this.PopulateDataRow(objPW, dataRow);
 		}
 
 		//Create a new data row and add to the data table.
@@ -86,7 +86,7 @@ namespace DalleRex.CommonData
 			foreach (DataRow tableRow in this.Rows)
 			{
 				// Assumes objPW has a parent; with none, reading Parent.Name throws.
-				if (tableRow["Site"].ToString() == ((BasePWObject) objPW).Parent.Name && tableRow["Data"].ToString() == ((BasePWObject) objPW).Name)
+				if (tableRow["Site"].ToString() == objPW.Parent.Name && tableRow["Data"].ToString() == objPW.Name)
 				{
 					duplicate = true;
 				}
@@ -106,29 +106,29 @@ namespace DalleRex.CommonData
 		/// </summary>
 		private void PopulateDataRow(PWObject objPW, DataRow dataRow)
 		{
-			dataRow["Data"] = ((BasePWObject) objPW).Name;
-			if ((object) ((BasePWObject) objPW).Parent != null)
+			dataRow["Data"] = objPW.Name;
+			if (objPW.Parent != null)
 			{
-				dataRow["Site"] = ((BasePWObject) objPW).Parent.Name;
+				dataRow["Site"] = objPW.Parent.Name;
 
-				if ((object) ((BasePWObject) objPW).Parent.Parent != null)
+				if (objPW.Parent.Parent != null)
 				{
-					dataRow["SubGroup"] = ((BasePWObject) objPW).Parent.Parent.Name;
+					dataRow["SubGroup"] = objPW.Parent.Parent.Name;
 
-					if ((object) ((BasePWObject) objPW).Parent.Parent.Parent != null)
+					if (objPW.Parent.Parent.Parent != null)
 					{
-						dataRow["Group"] = ((BasePWObject) objPW).Parent.Parent.Parent.Name;
+						dataRow["Group"] = objPW.Parent.Parent.Parent.Name;
 
-						if ((object) ((BasePWObject) objPW).Parent.Parent.Parent.Parent != null)
+						if (objPW.Parent.Parent.Parent.Parent != null)
 						{
-							dataRow["Root"] = ((BasePWObject) objPW).Parent.Parent.Parent.Parent.Name;
+							dataRow["Root"] = objPW.Parent.Parent.Parent.Parent.Name;
 						}
 					}
 				}
 			}
 
-			dataRow["RangeStart"] = ((BasePWObject) objPW).DataStart;
-			dataRow["RangeEnd"] = ((BasePWObject) objPW).DataEnd;
+			dataRow["RangeStart"] = objPW.DataStart;
+			dataRow["RangeEnd"] = objPW.DataEnd;
 
 		}
 

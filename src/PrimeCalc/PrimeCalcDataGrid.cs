@@ -271,8 +271,7 @@ namespace DalleRex.PrimeCalc
 					// 136. The 41 and 19 are fixed pixel values for the header area and row
 					// height.
 					int gridHeight=41;
-					int rowCount=0;
-					rowCount=VisibleRowCount;
+					int rowCount=VisibleRowCount;
 
 					gridHeight=gridHeight+(rowCount*19);
 					e.Graphics.DrawLine(SystemPens.ControlDark,0,20,0,gridHeight);//Draw Left Grid line

@@ -416,9 +416,9 @@ namespace DalleRex.PrimeCalc
     {
       // This goes through the module's shared data set, not this instance, so both should refer to
       // the same object.
-      foreach (object item in PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows)
+      foreach (DataRow item in PrimeCalcModule.PrimeCalcDataSet.SelectionDataTable.Rows)
       {
-        ((System.Data.DataRow)item)["Select"] = false;
+        item["Select"] = false;
       }
       manualReadings.Rows.Clear();
       selectionDataTable.DefaultView.RowFilter = "";
@@ -568,9 +568,9 @@ namespace DalleRex.PrimeCalc
 
         try
         {
-          if (outputDataTable.Rows.Find(0)["Type"] != null)
+          if (OutputRow["Type"] != null)
           {
-            strApplicationType = outputDataTable.Rows.Find(0)["Type"].ToString();
+            strApplicationType = OutputRow["Type"].ToString();
           }
         }
         catch

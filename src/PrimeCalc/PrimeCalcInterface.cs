@@ -34,7 +34,7 @@ namespace DalleRex.PrimeCalc
     {
       get
       {
-        return ((IPlugBI)this).Host.GetPlugInForm((IPlugBI)this, (int)FormID.PrimeCalc) as frmPrimeCalc;
+        return ((IPlugBI)this).Host.GetPlugInForm(this, (int)FormID.PrimeCalc) as frmPrimeCalc;
       }
     }
     #endregion

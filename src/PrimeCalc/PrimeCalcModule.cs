@@ -125,11 +125,11 @@ namespace DalleRex.PrimeCalc {
                     if (m_strType == new LoggingFunctionType(LoggingFunctionEnum.m3).ToString())
                     {
                         ArrayList objLoggingFunctions = new ArrayList();
-                        foreach (object obj in arlLoggingFunctions)
+                        foreach (LoggingFunction obj in arlLoggingFunctions)
                         {
                             LoggingFunction objLF = null;
 
-                            if ((objLF = ApplyOutputGain(obj as LoggingFunction)) != null)
+                            if ((objLF = ApplyOutputGain(obj)) != null)
                             {
                                 objLoggingFunctions.Add(objLF);
                             }
@@ -152,9 +152,9 @@ namespace DalleRex.PrimeCalc {
 
                     else
                     {
-                        foreach (object obj in arlLoggingFunctions)
+                        foreach (LoggingFunction obj in arlLoggingFunctions)
                         {
-                            objLoggingFunction = ApplyOutputGain(obj as LoggingFunction);
+                            objLoggingFunction = ApplyOutputGain(obj);
                             objLoggingFunction = ApplyOutputOffset(objLoggingFunction);
 
                             SaveOutput(objLoggingFunction);
@@ -247,7 +247,7 @@ namespace DalleRex.PrimeCalc {
             objLoggingFunction.ReadingsType     = new ReadingsType(ReadingsType.Parse(m_strReadingsType));
             objLoggingFunction.DataInterval     = m_tsInterval;
             objLoggingFunction.DataUnits        = new DataUnitsType(DataUnitsType.Parse(ReturnOutputUnits(PrimeCalcDataSet.OutputRow["DataUnits"].ToString())));
-            objLoggingFunction.SiteName         = PrimeCalcDataSet.OutputDataTable.Rows.Find(0)["Site"].ToString();
+            objLoggingFunction.SiteName         = PrimeCalcDataSet.OutputRow["Site"].ToString();
             objLoggingFunction.AddLoggedDataBlock(objDataStart, arlValues, (DataUnitsEnum)objLoggingFunction.DataUnits);
 
             return objLoggingFunction;
@@ -272,7 +272,7 @@ namespace DalleRex.PrimeCalc {
                 if (objType.ToString() == new LoggingFunctionType(LoggingFunctionEnum.cmh).ToString()
                     && PrimeCalcDataSet.OutputRow["DataUnits"].ToString() == new DataUnitsType(DataUnitsEnum.m3s).ToString())
                 {
-                    dblConvertedFromLtoCubicm = (double)0.001; // 0.001 m3 in a L
+                    dblConvertedFromLtoCubicm = 0.001; // 0.001 m3 in a L
                 }
 
                 if (!SetPlantAndTankIds(ref arlTankIds))
@@ -577,8 +577,8 @@ namespace DalleRex.PrimeCalc {
                     }
                 }
 
-                DateTime objStartTime = (DateTime)PrimeCalcDataSet.OutputDataTable.Rows.Find(0)["DataStart"];
-                DateTime objEndTime = (DateTime)PrimeCalcDataSet.OutputDataTable.Rows.Find(0)["DataFinish"];
+                DateTime objStartTime = (DateTime)PrimeCalcDataSet.OutputRow["DataStart"];
+                DateTime objEndTime = (DateTime)PrimeCalcDataSet.OutputRow["DataFinish"];
 
                 if (a_objLoggedData.DataInterval != (TimeSpan)PrimeCalcDataSet.OutputRow["DataInterval"])
                 {
@@ -742,7 +742,7 @@ namespace DalleRex.PrimeCalc {
 			if (strOutputUnits.IndexOf("prop") >= 0
 				|| strOutputUnits.IndexOf("km") >= 0)
 			{
-				dblGain = (double)1 / dblGain;
+				dblGain = 1 / dblGain;
 				SetOutputUnits(ref strOutputUnits);
 			}
 
@@ -816,8 +816,8 @@ namespace DalleRex.PrimeCalc {
                 int intCount = 0;
                 foreach (DataRow row in PrimeCalcDataSet.SetupDataTable.Rows)
                 {
-                    double dblData = 0.90;
-                    DateTime objDateTime = a_objDataStart;
+                    double dblData;
+                    DateTime objDateTime;
 
                     LoggingFunction objLoggingFunction = GetLoggedData(row["Site"].ToString(), row["Data"].ToString());
 
@@ -1053,7 +1053,7 @@ namespace DalleRex.PrimeCalc {
                 a_objLoggingFunction.ReadingsType = new ReadingsType(ReadingsType.Parse(m_strReadingsType));
                 a_objLoggingFunction.DataInterval = TimeSpan.Parse(PrimeCalcDataSet.OutputRow["DataInterval"].ToString());
                 a_objLoggingFunction.DataUnits = new DataUnitsType(DataUnitsType.Parse(strOutputUnits));
-                a_objLoggingFunction.SiteName = PrimeCalcDataSet.OutputDataTable.Rows.Find(0)["Site"].ToString();
+                a_objLoggingFunction.SiteName = PrimeCalcDataSet.OutputRow["Site"].ToString();
 
                 SaveLoggedData(a_objLoggingFunction);
             }
@@ -1095,8 +1095,8 @@ namespace DalleRex.PrimeCalc {
 		{
 			// The cached window and settings come from the output row that has key 0. Passing true
 			// restores the sentinel values.
-			m_objPrimeCalcDataStart = a_blnReset ? DateTime.MinValue : (DateTime)PrimeCalcDataSet.OutputDataTable.Rows.Find(0)["DataStart"];
-			m_objPrimeCalcDataEnd = a_blnReset ? DateTime.MaxValue : (DateTime)PrimeCalcDataSet.OutputDataTable.Rows.Find(0)["DataFinish"];
+			m_objPrimeCalcDataStart = a_blnReset ? DateTime.MinValue : (DateTime)PrimeCalcDataSet.OutputRow["DataStart"];
+			m_objPrimeCalcDataEnd = a_blnReset ? DateTime.MaxValue : (DateTime)PrimeCalcDataSet.OutputRow["DataFinish"];
 			m_tsInterval = a_blnReset ? TimeSpan.MinValue : (TimeSpan)PrimeCalcDataSet.OutputRow["DataInterval"];
 			m_strType = a_blnReset ? "" : PrimeCalcDataSet.OutputRow["Type"].ToString();
 			m_strReadingsType = a_blnReset ? "" : PrimeCalcDataSet.OutputRow["ReadingsType"].ToString();
@@ -1113,7 +1113,7 @@ namespace DalleRex.PrimeCalc {
                 a_objDateTime = new DateTime(a_objDateTime.Year, a_objDateTime.Month, a_objDateTime.Day,
                     0, 0, 0);
 
-                a_objDateTime = a_objDateTime.AddDays((double)a_intDays);
+                a_objDateTime = a_objDateTime.AddDays(a_intDays);
             }
         }
 
@@ -1161,7 +1161,7 @@ namespace DalleRex.PrimeCalc {
                     }
                     else if (a_objLoggingFunction.DataUnits.DataUnitsEnum == DataUnitsEnum.lh)
                     {
-                        a_dblGain = (double)0.024;
+                        a_dblGain = 0.024;
                     }
                     else if (a_objLoggingFunction.DataUnits.DataUnitsEnum == DataUnitsEnum.m3h)
                     {

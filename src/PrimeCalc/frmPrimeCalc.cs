@@ -938,8 +938,6 @@ namespace DalleRex.PrimeCalc
 
 				if(objBrowseWindowReturnedCmd.ArgOut != null)
 				{
-					PWObject objReturnedPWObject = (PWObject)((ArrayList)objBrowseWindowReturnedCmd.ArgOut)[0];
-					
 					objLoggingFunction = (LoggingFunction)((ArrayList)objBrowseWindowReturnedCmd.ArgOut)[1];
 				}
 			}
@@ -1046,13 +1044,12 @@ namespace DalleRex.PrimeCalc
 			
 			DateTimePicker dtStart = ((DateTimePickerColumn)this.m_objOutputDateTimeDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["DataStart"]).DateTimePicker;
 			DateTimePicker dtEnd = ((DateTimePickerColumn)this.m_objOutputDateTimeDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["DataFinish"]).DateTimePicker;
-			// A fresh DateTimePicker supplies the control's default limits. Widening to these
-			// limits first keeps a later narrowing to another site's period from conflicting with
-			// the previous range.
-			dtStart.MinDate = (new DateTimePicker()).MinDate;
-			dtStart.MaxDate = (new DateTimePicker()).MaxDate;
-			dtEnd.MinDate = (new DateTimePicker()).MinDate;
-			dtEnd.MaxDate = (new DateTimePicker()).MaxDate;
+			// Widening to the control's own limits first keeps a later narrowing to another site's
+			// period from conflicting with the previous range.
+			dtStart.MinDate = DateTimePicker.MinimumDateTime;
+			dtStart.MaxDate = DateTimePicker.MaximumDateTime;
+			dtEnd.MinDate = DateTimePicker.MinimumDateTime;
+			dtEnd.MaxDate = DateTimePicker.MaximumDateTime;
 		}
 		/// <summary>
 		/// Sets the relevant comboboxes in the output datagrid
@@ -1068,7 +1065,6 @@ namespace DalleRex.PrimeCalc
 				ComboBox cmbReadingsType = ((ComboBoxColumn)this.m_objOutputDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["ReadingsType"]).ComboBox;
 				ComboBox cmbFunction = null;
 				ComboBox cmbDataUnits = ((ComboBoxColumn)this.m_objOutputDateTimeDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["DataUnits"]).ComboBox;
-				ComboBox cmbDataInterval = ((ComboBoxColumn)this.m_objOutputDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["DataInterval"]).ComboBox;
 				DateTimePicker dtStart = ((DateTimePickerColumn)this.m_objOutputDateTimeDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["DataStart"]).DateTimePicker;
 				DateTimePicker dtEnd = ((DateTimePickerColumn)this.m_objOutputDateTimeDataGrid.TableStyles[PrimeCalcModule.PrimeCalcDataSet.OutputDataTable.TableName].GridColumnStyles["DataFinish"]).DateTimePicker;
 				// Measured is always offered. Totals is added only in the Flow branch.
@@ -1319,8 +1315,6 @@ namespace DalleRex.PrimeCalc
 
 		private void cmbReadingsType_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			ComboBox cmbReadingsType = (ComboBox)sender;
-
 			if(PrimeCalcModule.PrimeCalcDataSet.OutputLoggingFunction == LoggingFunctionEnum.Flow)
 			{
 				SetAppropriateFlowUnits();
@@ -1338,7 +1332,6 @@ namespace DalleRex.PrimeCalc
 
 		private void cmbType_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			ComboBox cmbType = (ComboBox)sender;
 			SetAppropriateFlowUnits();
 		}
 		/// <summary>
@@ -1574,8 +1567,6 @@ namespace DalleRex.PrimeCalc
 			if(m_objReservoirLevelDataGrid.CurrentDataRowID != -1)
 			{
 				// SetArea receives the current row's key, its LevelID.
-				string sShape = m_objPrimePlantDataSet.ReservoirLevel.Rows.Find(m_objReservoirLevelDataGrid.CurrentDataRowID)["Shape"].ToString();
-				
 				// Set the area
 				m_objPrimePlantDataSet.SetArea(m_objReservoirLevelDataGrid.CurrentDataRowID);
 			}

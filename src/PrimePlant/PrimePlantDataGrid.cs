@@ -224,9 +224,6 @@ namespace DalleRex.PrimePlant
 
 			DataGrid.HitTestInfo hitTestInfo = this.HitTest(e.X, e.Y);
 
-			int dataRow		= hitTestInfo.Row;
-			int dataColumn	= hitTestInfo.Column;
-
 			// A click on a header, caption or empty area commits pending edits. A click on a cell
 			// does not, because cell changes are handled in OnCurrentCellChanged.
 			if (hitTestInfo.Type != DataGrid.HitTestType.Cell)
