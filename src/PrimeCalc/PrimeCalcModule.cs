@@ -497,7 +497,7 @@ namespace DalleRex.PrimeCalc {
             try
             {
                 int intCount = a_arlDepthList.Count;
-                // The result is the highest band whose start depth lies below the reading. Every
+                // The index is the highest band whose start depth lies below the reading. Every
                 // full band beneath it adds (next depth - start depth) * area.
                 int intIndex = GetIndexToArrayList(intCount, a_dblDepth, a_arlDepthList);
 
@@ -929,8 +929,7 @@ namespace DalleRex.PrimeCalc {
             // Resamples to the output interval at one-second resolution. Each source reading is
             // counted once per second until the source interval has passed, and each second adds
             // reading / target seconds to the running total. Example: a 60 s reading of 6
-            // resampled to 900 s contributes 15 seconds' worth... more precisely, 60 * 6 / 900 =
-            // 0.4 per 60 s block.
+            // resampled to 900 s contributes 60 * 6 / 900 = 0.4.
             int intSourceIntervalSeconds = (int)a_objLoggingFunction.DataInterval.TotalSeconds;
             int intTargetIntervalSeconds = (int)TimeSpan.Parse(PrimeCalcDataSet.OutputRow["DataInterval"].ToString()).TotalSeconds;
             int intSecondsIntervalCount = 0;
